@@ -1,0 +1,10 @@
+using System;
+
+namespace Phototastic.Common.CollageControls.Adorners
+{
+    public interface IAdornerElement : IContainedShape, IDisposable
+    {
+        void HandleShapeChanged();
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace Phototastic.Common.CollageControls.Adorners
+{
+    public interface IAdorner<T> where T : IShape
+    {
+        T AdornedShape { get; }
+    }
+}

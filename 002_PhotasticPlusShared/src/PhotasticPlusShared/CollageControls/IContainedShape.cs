@@ -1,0 +1,7 @@
+namespace Phototastic.Common.CollageControls
+{
+    public interface IContainedShape : IShape
+    {
+        ICompositeShape ParentShape { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using Phototastic.Common.CollageControls;
+using Phototastic.Common.Controls;
+
+namespace Phototastic.Common.CollageControls
+{
+    public interface IHasShadow
+    {
+        IShadow Shadow { get; }
+        IShadowControl ShadowControl { get; }
+    }
+}

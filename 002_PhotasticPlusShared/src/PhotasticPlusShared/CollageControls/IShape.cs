@@ -1,0 +1,11 @@
+using System;
+using Phototastic.Common.Controls;
+
+namespace Phototastic.Common.CollageControls
+{
+    public interface IShape : IDisposable
+    {
+        event EventHandler ShapeChanged;
+        IControlProvider GetControlProvider();
+    }
+}

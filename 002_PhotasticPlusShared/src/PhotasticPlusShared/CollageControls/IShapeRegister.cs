@@ -1,0 +1,8 @@
+namespace Phototastic.Common.CollageControls
+{
+    public interface IShapeRegister
+    {
+        void AddShape(IShape shape);
+        void RemoveShape(IShape shape);
+    }
+}

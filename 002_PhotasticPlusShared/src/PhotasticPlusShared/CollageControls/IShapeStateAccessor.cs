@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Phototastic.Common.CollageControls
+{
+    public interface IShapeWithState<T>
+    {
+        T State { get; }
+
+        Task ApplyUndoRedoState(T state);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Phototastic.Common.CollageModel.CollageDescriptions
+{
+    public enum TileShapeType
+    {
+        Square,
+        Polygon
+    }
+}

@@ -1,0 +1,9 @@
+namespace Phototastic.Common.CollageModel.CollageState.Collage
+{
+    public enum AssetOrigin
+    {
+        Predefined,
+        UserSetFromAsset,
+        UserSetFromFile
+    }
+}

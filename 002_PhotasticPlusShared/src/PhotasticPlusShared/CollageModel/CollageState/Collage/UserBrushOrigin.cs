@@ -1,0 +1,8 @@
+namespace Phototastic.Common.CollageModel.CollageState.Collage
+{
+    public enum UserBrushOrigin
+    {
+        Design,
+        Picked
+    }
+}

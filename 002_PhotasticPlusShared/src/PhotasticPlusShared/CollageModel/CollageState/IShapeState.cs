@@ -1,0 +1,7 @@
+namespace Phototastic.Common.CollageModel.CollageState
+{
+    public interface IShapeState
+    {
+        string Id { get; set; }
+    }
+}

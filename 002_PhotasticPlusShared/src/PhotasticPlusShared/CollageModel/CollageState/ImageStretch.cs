@@ -1,0 +1,9 @@
+namespace Phototastic.Common.CollageModel.CollageState
+{
+    public enum ImageStretch
+    {
+        DontStretch,
+        UniformToFit,
+        Fill
+    }
+}

@@ -1,0 +1,13 @@
+namespace Phototastic.Common.CollageModel
+{
+    public enum ShapeType
+    {
+        Tile,
+        Text,
+        Sticker,
+        Adorner,
+        Unknown,
+        Collage,
+        Frame
+    }
+}

@@ -1,0 +1,9 @@
+using Phototastic.Common.CollageControls;
+
+namespace Phototastic.Common.Controls
+{
+    public interface ICollageControlFactory
+    {
+        IControlProvider GetShapeControl(IShape shape);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Phototastic.Common.Controls
+{
+    public interface IControlProvider : IDisposable
+    {
+        object Control { get; }
+        object ManipulationContainer { get; }
+    }
+}

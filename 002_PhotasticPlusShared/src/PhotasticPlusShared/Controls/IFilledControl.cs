@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Phototastic.Common.Controls
+{
+    public interface IFilledControl
+    {
+        Task UpdateFill();
+    }
+}

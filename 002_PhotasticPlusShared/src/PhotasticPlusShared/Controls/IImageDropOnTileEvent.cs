@@ -1,0 +1,7 @@
+namespace Phototastic.Common.Controls
+{
+    public interface IImageDropOnTileEvent
+    {
+        bool IsImageDroppedOnTileEventHappened { get; set; }
+    }
+}

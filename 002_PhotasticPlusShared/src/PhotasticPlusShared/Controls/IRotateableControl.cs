@@ -1,0 +1,7 @@
+namespace Phototastic.Common.Controls
+{
+    public interface IRotateableControl
+    {
+        void UpdateRotation(int animationTimeInMillis);
+    }
+}

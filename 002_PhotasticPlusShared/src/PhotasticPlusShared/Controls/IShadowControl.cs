@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+
+namespace Phototastic.Common.Controls
+{
+    public interface IShadowControl : IControl
+    {
+        Task SourceShapeChanged();
+        void Invalidate();
+    }
+}

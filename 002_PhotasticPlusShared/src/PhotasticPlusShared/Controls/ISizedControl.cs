@@ -1,0 +1,8 @@
+namespace Phototastic.Common.Controls
+{
+    public interface ISizedControl
+    {
+        void UpdateSize(int animationTimeInMillis);
+    }
+
+}

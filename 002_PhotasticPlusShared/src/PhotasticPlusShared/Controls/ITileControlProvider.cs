@@ -1,0 +1,7 @@
+namespace Phototastic.Common.Controls
+{
+    public interface ITileControlProvider : IControlProvider
+    {
+        object CenterControl { get; }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Phototastic.Common.Environment
+{
+    public enum EventType
+    {
+        AppStart,
+        RecentCollageLoaded,
+        StartScreenFeatureUsed,
+        FancyCollageLoaded,
+        BitmapDrawError,
+        PurchaseService,
+        FeatureUsed,
+        AppFeedback,
+        BannerAds,
+        AndroidPromotionClicked,
+
+        SuspensionManager,
+        Size,
+        CollageState,
+        PixelSize,
+        HandleFileLoad,
+        IgnoredException,
+        ImageLoad,
+        InAppBilling,
+        LifeCycle
+    }
+}

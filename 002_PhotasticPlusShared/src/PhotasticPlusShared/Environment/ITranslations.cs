@@ -1,0 +1,7 @@
+namespace Phototastic.Common.Environment
+{
+    public interface ITranslations
+    {
+        string Get(string s);
+    }
+}

@@ -1,0 +1,22 @@
+namespace Phototastic.Common.Environment
+{
+    public enum PurchaseProductOriginPage
+    {
+        StartPage,
+        CollageSelection,
+        CollageCreation,
+        FancyCollageSelection,
+
+        StartPageMediaLibraryAsk,
+        StartPageCamera,
+
+        
+        Unknown,
+        Designs,
+        NewDesigns,
+        TrendingDesigns,
+        ServerAssets,
+        NormalTemplates,
+        Upgrade
+    }
+}

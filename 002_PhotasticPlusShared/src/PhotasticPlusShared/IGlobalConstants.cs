@@ -1,0 +1,8 @@
+namespace Phototastic.Common
+{
+    public interface IGlobalConstants
+    {
+        string NoContentAssetRelativePath { get; }
+        string NoColorAssetRelativePath { get; }
+    }
+}

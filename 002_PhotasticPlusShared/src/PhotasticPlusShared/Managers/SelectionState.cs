@@ -1,0 +1,11 @@
+namespace Phototastic.Common
+{
+    public enum SelectionState
+    {
+        TileWithContentSelected,
+        EmptyTileSelected,
+        TextSelected,
+        StickerSelected,
+        NothingSelected
+    }
+}

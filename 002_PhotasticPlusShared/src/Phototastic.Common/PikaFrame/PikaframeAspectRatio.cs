@@ -1,0 +1,7 @@
+namespace Phototastic.Common.PikaFrame {
+    public enum AspectType {
+        Portrait,
+        Landscape,
+        Square
+    }
+}

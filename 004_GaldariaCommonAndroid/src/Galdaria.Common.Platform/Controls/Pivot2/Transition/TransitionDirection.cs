@@ -1,0 +1,16 @@
+namespace Galdaria.Common.Platform.Controls.Transition
+{
+    public enum TransitionDirection
+    {
+        None,
+        LeftIn,
+        RightIn,
+        BottomIn,
+        TopIn,
+
+        LeftOut,
+        RightOut,
+        BottomOut,
+        TopOut
+    }
+}

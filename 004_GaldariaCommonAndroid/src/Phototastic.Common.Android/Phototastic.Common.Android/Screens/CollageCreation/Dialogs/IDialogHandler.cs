@@ -1,0 +1,10 @@
+namespace PhototasticAndroid.Screens.CollageCreation.Dialogs
+{
+    public interface IDialogHandler
+    {
+        bool HandleBackKey();
+        bool HandleTap();
+        void StartDialog();
+        string Tag { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using Galdaria.Common.Portable.Environment;
+
+namespace Galdaria.Common.Portable.Extensions
+{
+    public static class ILoggableExtensionscs
+    {
+        public static void LogInfo(this ILoggable i, string s)
+        {
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace Galdaria.Common.Portable.Annotations
+{
+    /// <summary>
+	/// Specify the details of implicitly used symbol when it is marked
+	/// with <see cref="ImplicitUseTargetFlags"/> or <see cref="ImplicitUseTargetFlags"/>
+	/// </summary>
+	[Flags]
+	public enum ImplicitUseKindFlags
+	{
+		Default                                              = Access | Assign | InstantiatedWithFixedConstructorSignature,
+	
+		/// <summary>Only entity marked with attribute considered used</summary>
+		Access                                               = 1,
+	
+		/// <summary>Indicates implicit assignment to a member</summary>
+		Assign                                               = 2,
+	
+		/// <summary>
+		/// Indicates implicit instantiation of a type with fixed constructor signature.
+		/// That means any unused constructor parameters won't be reported as such.
+		/// </summary>
+		InstantiatedWithFixedConstructorSignature            = 4,
+	
+		/// <summary>
+		/// Indicates implicit instantiation of a type
+		/// </summary>
+		InstantiatedNoFixedConstructorSignature              = 8,
+	}
+}

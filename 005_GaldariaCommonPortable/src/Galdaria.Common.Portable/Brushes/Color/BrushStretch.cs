@@ -1,0 +1,11 @@
+namespace Galdaria.Common.Portable.Brushes.Color
+{
+    public enum BrushStretch
+    {
+        None,
+
+        Fill,
+
+        UniformToFit
+    }
+}

@@ -1,0 +1,4 @@
+namespace Galdaria.Common.Portable.Clipper
+{
+    internal enum EdgeSide { esLeft, esRight };
+}

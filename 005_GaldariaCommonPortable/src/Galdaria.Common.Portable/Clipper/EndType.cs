@@ -1,0 +1,10 @@
+namespace Galdaria.Common.Portable.Clipper
+{
+    public enum EndType {
+        etClosedPolygon, 
+        etClosedLine, 
+        etOpenButt, 
+        etOpenSquare, 
+        etOpenRound 
+    }
+}

@@ -1,0 +1,4 @@
+namespace Galdaria.Common.Portable.Clipper
+{
+    public enum EndType_ { etClosed, etButt, etSquare, etRound };
+}

@@ -1,0 +1,4 @@
+namespace Galdaria.Common.Portable.Clipper
+{
+    public enum PolyFillType { pftEvenOdd, pftNonZero, pftPositive, pftNegative };
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Galdaria.Common.Portable.Environment
+{
+    public interface IDispatcherInvoker
+    {
+        void Invoke(Action a);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.Environment
+{
+    public interface ILogger
+    {
+        void Log(string log);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Galdaria.Common.Platform.Extensions
+{
+    public enum ImageFileFormat
+    {
+        Jpeg,
+        Png,
+        Bmp,
+        Tiff,
+        Gif,
+        JpegX,
+        Ico
+    }
+}

@@ -1,0 +1,44 @@
+using ProtoBuf;
+using Galdaria.Common.Portable.Geometry;
+
+namespace Galdaria.Common.Portable.Imaging.Svg.Proto.PathParts
+{
+    [ProtoContract()]
+    public class ArcTo : IPathPart
+    {
+        [ProtoMember(1)]
+        public PointF Size { get; set; }
+        [ProtoMember(2)]
+        public float XAxisRotation { get; set; }
+        [ProtoMember(3)]
+        public bool IsLargeArc { get; set; }
+        [ProtoMember(4)]
+        public bool IsCounterClockwise { get; set; }
+        [ProtoMember(5)]
+        public PointF Position { get; set; }
+
+
+        public PointF[] Points
+        {
+            get
+            {
+                return new[] { Position };
+            }
+            set
+            {
+                Position = value[0];
+            }
+        }
+
+        public void Transform(ref Matrix matrix)
+        {
+            Position = Vector2.TransformCoordinate(Position, matrix);
+            Size = Vector2.TransformCoordinate(Size, matrix);
+        }
+
+        public void Rotate(float angleInRad, PointF center)
+        {
+            Position =Trigonometry.RotatePoint(Position, center, angleInRad);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Galdaria.Common.Portable.InAppStore
+{
+    public delegate void DownloadProgressCallBack(int value, bool isCompleted);
+}

@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.InAppStore.Interfaces
+{
+    public interface IProductDownloaderFactory
+    {
+        IProductDownloader GetProductDownloader();
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Galdaria.Common.Portable.InAppStore.Licences
+{
+    public class ApplicationUserIdDto
+    {
+        [System.Runtime.Serialization.DataMember]
+        [ProtoMember(1)]
+        public string UserId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.InAppSubscription
+{
+    public interface ISubscriptionStoreId
+  {
+    string SubscriptionId { get; }
+  }
+}

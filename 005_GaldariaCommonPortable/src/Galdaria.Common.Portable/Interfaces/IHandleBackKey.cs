@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.Interfaces
+{
+    public interface IHandleBackKey
+    {
+        bool HandleBackKey();
+    }
+}

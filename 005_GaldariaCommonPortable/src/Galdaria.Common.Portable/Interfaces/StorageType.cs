@@ -1,0 +1,9 @@
+namespace Galdaria.Common.Portable.Interfaces
+{
+    public enum StorageType
+    {
+        Roaming,
+        Local,
+        Temporary,
+    }
+}

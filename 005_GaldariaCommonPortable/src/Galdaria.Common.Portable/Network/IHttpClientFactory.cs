@@ -1,0 +1,9 @@
+using System.Net.Http;
+
+namespace Galdaria.Common.Portable.Network
+{
+    public interface IHttpClientFactory
+    {
+        HttpClient GetClient();
+    }
+}

@@ -1,0 +1,15 @@
+using System.Threading.Tasks;
+
+namespace Galdaria.Common.Portable.NetworkService.Interfaces
+{
+    public class DummyNetworkAvailabilityChecker : INetworkAvailabilityChecker
+    {
+        public async Task CheckNetworkAvailabilityAsync()
+        {
+        }
+
+        public void CheckNetworkAvailability()
+        {
+        }
+    }
+}

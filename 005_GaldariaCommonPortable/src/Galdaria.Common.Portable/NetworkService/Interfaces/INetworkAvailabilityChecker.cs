@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Galdaria.Common.Portable.NetworkService.Interfaces
+{
+    public interface INetworkAvailabilityChecker
+    {
+        Task CheckNetworkAvailabilityAsync();
+
+        void CheckNetworkAvailability();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Galdaria.Common.Portable.Profiling
+{
+    public enum LoggingOption
+    {
+        None,
+        AppCenter,
+    }
+}

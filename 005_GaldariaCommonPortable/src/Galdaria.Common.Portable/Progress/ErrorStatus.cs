@@ -1,0 +1,10 @@
+namespace Galdaria.Common.Portable.Progress
+{
+    public enum ErrorStatus
+    {
+        Failed,
+        Cancelled,
+        NetworkError,
+        ProductLoadFailed
+    }
+}

@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.Progress
+{
+    public interface IHasIsBusy
+    {
+        bool IsBusy { get; set; }
+    }
+}

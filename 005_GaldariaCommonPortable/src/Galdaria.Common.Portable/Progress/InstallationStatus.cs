@@ -1,0 +1,12 @@
+namespace Galdaria.Common.Portable.Progress
+{
+    public enum InstallationStatus
+    {
+        Unknown,
+        NotInstalled,
+        PendingInstall,
+        Busy,
+        Installed,
+        Failed
+    }
+}

@@ -1,0 +1,20 @@
+using Galdaria.Common.Portable.Serialization.Interfaces;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Galdaria.Common.Portable.Serialization.Implementation
+{
+	public class StringToJsonDeserializer : IFromStringDeserializer
+	{
+		public Q Deserialize<Q>(string qToDeserialize)
+		{
+			if (qToDeserialize.StartsWith("["))
+			{
+				var jArray = JArray.Parse(qToDeserialize);
+				return jArray.ToObject<Q>();
+			}
+			var jObject = JObject.Parse(qToDeserialize);
+			return jObject.ToObject<Q>();
+		}
+	}
+}

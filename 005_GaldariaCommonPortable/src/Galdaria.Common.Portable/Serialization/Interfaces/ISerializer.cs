@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.Serialization.Interfaces
+{
+    public interface ISerializer<T>
+    {
+        T Serialize(object objectToSerialize);
+    }
+}

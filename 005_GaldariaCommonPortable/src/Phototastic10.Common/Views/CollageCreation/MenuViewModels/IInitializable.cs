@@ -1,0 +1,7 @@
+namespace Phototastic10.Common.Views.CollageCreation.MenuViewModels
+{
+    public interface IInitializable
+    {
+        void Initialize();
+    }
+}

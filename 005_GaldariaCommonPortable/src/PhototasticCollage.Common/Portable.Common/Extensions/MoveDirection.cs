@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.Extensions
+{
+    public enum MoveDirection
+    {
+        Up, Down, Front, Back
+    }
+}

@@ -1,0 +1,7 @@
+namespace Galdaria.Common.Portable.Network
+{
+    public interface IServerApiFactory
+    {
+        IServerApi GetApi();
+    }
+}

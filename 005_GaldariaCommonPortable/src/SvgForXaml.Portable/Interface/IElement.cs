@@ -1,0 +1,7 @@
+namespace Bravador.SvgForXaml.Interfaces
+{
+    public interface IElement : INode
+    {
+        string TagName { get; }
+    }
+}
