@@ -8,6 +8,7 @@ namespace Galdaria.Common.Platform.Extensions
         Tiff,
         Gif,
         JpegX,
-        Ico
+        Ico,
+        Jpg = Jpeg
     }
 }

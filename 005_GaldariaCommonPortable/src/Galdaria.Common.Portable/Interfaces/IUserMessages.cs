@@ -6,7 +6,10 @@ namespace Galdaria.Common.Portable.Interfaces
     public enum UserMessageResult
     {
         Positive,
-        Negative
+        Negative,
+        Ok = Positive,
+        Cancel = Negative,
+        No = Negative
     }
 
     public interface IUserMessages

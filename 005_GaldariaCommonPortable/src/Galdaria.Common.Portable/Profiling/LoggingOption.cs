@@ -4,5 +4,6 @@ namespace Galdaria.Common.Portable.Profiling
     {
         None,
         AppCenter,
+        OpenCloseOnly,
     }
 }

@@ -116,19 +116,9 @@ namespace Galdaria.Common.Portable.StorageFolders
 
 		public static string GetKeyName(KnownLocation location)
 		{
-			switch (location)
-			{
-				case KnownLocation.Local:
-				case KnownLocation.Global:
-				case KnownLocation.Temp:
-				case KnownLocation.Galdaria:
-				case KnownLocation.Samples:
-				case KnownLocation.Templates:
-				case KnownLocation.Resources:
-					return location.ToString();
-				default:
-					throw new ArgumentOutOfRangeException(nameof(location), location, null);
-			}
+			if (!Enum.IsDefined(typeof(KnownLocation), location))
+				throw new ArgumentOutOfRangeException(nameof(location), location, null);
+			return location.ToString();
 		}
 	}
 }

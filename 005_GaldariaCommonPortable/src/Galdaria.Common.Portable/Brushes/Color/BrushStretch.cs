@@ -6,6 +6,12 @@ namespace Galdaria.Common.Portable.Brushes.Color
 
         Fill,
 
-        UniformToFit
+        UniformToFit,
+
+        Default,
+
+        UniformToFill,
+
+        ZoomedInToFillArea
     }
 }

@@ -44,6 +44,7 @@ namespace Galdaria.Common.Portable.Brushes.Color
 
         public SerializableBrushWithEffect() 
 		{ 
+			Effects = new List<IWin2DEffectModel>(); // protobuf-net leaves an empty list null
 		}
 
         public SerializableBrushWithEffect(IBrushProvider brush)

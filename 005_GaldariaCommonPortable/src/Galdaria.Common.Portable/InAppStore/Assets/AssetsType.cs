@@ -16,5 +16,27 @@ namespace Galdaria.Common.Portable.InAppStore.Assets
         Font,
         Effect,
         Light,
+
+        FancyProduct,
+        GenericFrameAndStroke,
+        Frame,
+        Text,
+        Shape,
+        Design,
+        Filters,
+        Labels,
+        LabelsPacks,
+        Stickers,
+        Frames,
+        Backgrounds,
+        Colors,
+        Gradients,
+        Patterns,
+        PhotoLabels,
+        Textures,
+
+        Undefined = None,
+        BWColor = Color,
+        BWGradient = Gradient,
     };
 }

@@ -2,6 +2,7 @@ using ProtoBuf;
 
 namespace Galdaria.Common.Portable.InAppStore.Licences
 {
+    [ProtoContract]
     public class ApplicationUserIdDto
     {
         [System.Runtime.Serialization.DataMember]

@@ -9,5 +9,18 @@ namespace Galdaria.Common.Portable.StorageFolders
         ProductsDownloadFolder,
         ApplicationPackage,
         DownloadedDesignsFolder,
+        Local,
+        Global,
+        Temp,
+        Galdaria,
+        Samples,
+        Templates,
+        Resources,
+        AppFolder,
+        DownloadFolder,
+        DesignFolder,
+        CollageStore,
+        MobileApplicationFolder,
+        AppDocuments,
     }
 }

@@ -5,7 +5,6 @@ using System;
 namespace Galdaria.Common.Portable.InAppStore.Interfaces
 {
     [ProtoContract]
-    [ProtoInclude(100, typeof(IProductLicense))]
     public interface IProductLicense
     {
         [ProtoMember(1)]

@@ -1,6 +1,4 @@
 using System;
-using Galdaria.Common.Portable.Messaging;
-using Galdaria.Common.Portable.Messaging.Messages;
 using Newtonsoft.Json;
 using ProtoBuf;
 

@@ -8,10 +8,9 @@ using ProtoBuf;
 namespace Galdaria.Common.Portable.InAppStore.Assets
 {
     [ProtoContract]
-    [ProtoInclude(101, typeof(TileFrameAsset))]
+    [ProtoInclude(101, typeof(ServerImageAsset))]
     [ProtoInclude(102, typeof(NinePatchAsset))]
     [ProtoInclude(103, typeof(CollageStateAsset))]
-    [ProtoInclude(104, typeof(DesignTagDto))]
     [ProtoInclude(105, typeof(DesignAsset))]
 	public class ImageAsset : AssetModel
 	{
@@ -36,6 +35,7 @@ namespace Galdaria.Common.Portable.InAppStore.Assets
 	}
 
     [ProtoContract]
+    [ProtoInclude(101, typeof(TileFrameAsset))]
     public class ServerImageAsset : ImageAsset
 	{
 		[ProtoMember(8)]
@@ -81,7 +81,7 @@ namespace Galdaria.Common.Portable.InAppStore.Assets
 
         }
     }
-    [ProtoContract]
+    [ProtoContract(SkipConstructor = true)]
     public class TrendingDesignAsset : DesignAsset
     {
         [ProtoMember(12)]

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Galdaria.Common.Portable.Geometry;
-using Galdaria.Common.Portable.Graphics;
 using Galdaria.Common.Portable.StorageFiles;
 using ProtoBuf;
 

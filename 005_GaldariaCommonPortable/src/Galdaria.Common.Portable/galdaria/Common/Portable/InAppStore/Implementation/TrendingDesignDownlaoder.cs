@@ -8,12 +8,8 @@ using Galdaria.Common.Portable.Models;
 using System.Threading;
 using System.Collections.Concurrent;
 using Galdaria.Common.Portable.Http;
-using Galdaria.Common.Portable.Http.Implementation;
-using Galdaria.Common.Portable.Device;
 using Galdaria.Common.Portable.Serialization;
 using Galdaria.Common.Portable.Network;
-using Galdaria.Common.Portable.Http.Implementation.FileDownloader;
-using Galdaria.Common.Portable.Http.Implementation.HttpMessageHandlers;
 using Galdaria.Common.Portable.Logging;
 
 namespace Galdaria.Common.Portable.InAppStore.Implementation

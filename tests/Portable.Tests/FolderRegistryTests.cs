@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using Galdaria.Common.Portable.StorageFiles;
+using Galdaria.Common.Portable.StorageFolders;
+using Xunit;
+
+namespace Portable.Tests
+{
+	public class FolderRegistryTests
+	{
+		[Fact]
+		public void EveryKnownLocationResolvesToItsRegisteredFolder()
+		{
+			var registry = new FolderRegistry();
+			foreach (KnownLocation location in Enum.GetValues(typeof(KnownLocation)))
+				registry.Register(location, "/device/" + location + "/");
+
+			foreach (KnownLocation location in Enum.GetValues(typeof(KnownLocation)))
+				Assert.Equal("/device/" + location, registry.GetFolderName(location));
+		}
+
+		[Fact]
+		public void FileUnderARegisteredFolderIsStoredByKeyAndResolvesBack()
+		{
+			var registry = FolderRegistry.Current = new FolderRegistry();
+			registry.Register(KnownLocation.CollageStore, "/device/MyCollages");
+
+			var provider = registry.TryGetStorageFileProvider("/device/MyCollages/abc/tile1.jpg");
+
+			Assert.Equal(FolderRegistry.GetKeyName(KnownLocation.CollageStore), provider.Key);
+			Assert.Equal("/device/MyCollages/abc/tile1.jpg", provider.FullPath);
+		}
+
+		[Fact]
+		public void UnregisteredLocationIsReported()
+		{
+			Assert.Throws<FolderNameRegistryException>(() => new FolderRegistry().GetFolderName(KnownLocation.InstalledProductsFolder));
+		}
+	}
+}
