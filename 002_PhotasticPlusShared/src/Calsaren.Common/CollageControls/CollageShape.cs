@@ -2,16 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Calsaren.Common.CollageModel.CollageState;
-using Calsaren.Common.CollageModel.CollageState.Collage;
-using Calsaren.Common.CollageModel.CollageState.ContainedShapeStates;
-using Calsaren.Common.CollageModel.CollageState.Overlay;
-using Calsaren.Common.CollageControls.ContainedShapes;
-using Calsaren.Common.CollageControls.ModifyCollage;
-using Calsaren.Common.Controls;
-using Calsaren.Common.Environment;
-using Calsaren.Common.Model.AssetTree;
-using Calsaren.Common.Resources;
+using Phototastic.Common.CollageModel.CollageState;
+using Phototastic.Common.CollageModel.CollageState.Collage;
+using Phototastic.Common.CollageModel.CollageState.ContainedShapeStates;
+using Phototastic.Common.CollageModel.CollageState.Overlay;
+using Phototastic.Common.CollageControls.ContainedShapes;
+using Phototastic.Common.CollageControls.ModifyCollage;
+using Phototastic.Common.Controls;
+using Phototastic.Common.Environment;
+using Phototastic.Common.Resources;
 using Galdaria.Common.Portable.Brushes;
 using Galdaria.Common.Portable.Brushes.Color;
 using Galdaria.Common.Portable.Brushes.Image;
@@ -19,10 +18,9 @@ using Galdaria.Common.Portable.Extensions;
 using Galdaria.Common.Portable.Geometry;
 using Galdaria.Common.Portable.Helpers;
 using Galdaria.Common.Portable.Imaging;
-using Galdaria.Common.Portable.IO;
 using Galdaria.Common.Portable.Media;
 
-namespace Calsaren.Common.CollageControls
+namespace Phototastic.Common.CollageControls
 {
     public class CollageShape : ICompositeShape, IShapeWithState<CollageState>, IHasEffectsControl, IHasStroke
     {
@@ -259,7 +257,7 @@ namespace Calsaren.Common.CollageControls
             ImageSizeCache = imageSizeCache;
 
             ShapeRegister = shapeRegister;
-            CollageControl = _collageControlFactory.GetShapeControl(this);
+            CollageControl = (ICollageControl)_collageControlFactory.GetShapeControl(this);
             shapeRegister.AddShape(this);
 
             ShapeAdder = new ShapeAdder(this);
@@ -562,7 +560,7 @@ namespace Calsaren.Common.CollageControls
         {
             foreach (var tileShape in Tiles.Where(t => t.HasImage))
             {
-                await tileShape.SetNewBrush(null);
+                await tileShape.SetNewBrush(null, false);
 
             }
         }

@@ -14,6 +14,8 @@ namespace Phototastic.Common.Constants
 
 		public static string BasicPackId => "000000";
 
+		public static string AndroidSubscriptionStoreId => Galdaria.Common.Portable.InAppStore.PurchaseConstants.AndroidSubscriptionStoreId;
+
 		public static string PremiumPackName => "Premium";
 
 		public static string PremiumFullPackName => "Premium Pack";

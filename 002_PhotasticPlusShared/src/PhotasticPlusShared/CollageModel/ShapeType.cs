@@ -8,6 +8,13 @@ namespace Phototastic.Common.CollageModel
         Adorner,
         Unknown,
         Collage,
-        Frame
+        Frame,
+
+        Undefined = Unknown,
+        Overlay = Sticker,
+        TextOverlay = Text,
+        Image = Frame,
+        Shape,
+        Svg
     }
 }

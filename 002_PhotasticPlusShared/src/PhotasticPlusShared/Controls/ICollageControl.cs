@@ -1,5 +1,4 @@
 using Phototastic.Common.CollageControls;
-using Phototastic.Common.CollageControls.ContainedShapes.Tiles;
 using Phototastic.Common.CollageModel.CollageState.Collage;
 using Phototastic.Common.CollageModel.CollageState.Overlay;
 using System.Threading.Tasks;

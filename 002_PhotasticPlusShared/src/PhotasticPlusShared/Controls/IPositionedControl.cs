@@ -1,9 +1,7 @@
-using Galdaria.Common.Portable.Animations;
-
 namespace Phototastic.Common.Controls
 {
     public interface IPositionedControl
     {
-        void UpdatePosition(int animationTimeInMillis);
+        void UpdatePosition(int animationTimeInMillis = 0);
     }
 }

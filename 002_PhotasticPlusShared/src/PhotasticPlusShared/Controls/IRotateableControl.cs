@@ -2,6 +2,6 @@ namespace Phototastic.Common.Controls
 {
     public interface IRotateableControl
     {
-        void UpdateRotation(int animationTimeInMillis);
+        void UpdateRotation(int animationTimeInMillis = 0);
     }
 }

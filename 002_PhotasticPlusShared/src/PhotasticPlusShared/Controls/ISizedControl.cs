@@ -2,7 +2,7 @@ namespace Phototastic.Common.Controls
 {
     public interface ISizedControl
     {
-        void UpdateSize(int animationTimeInMillis);
+        void UpdateSize(int animationTimeInMillis = 0);
     }
 
 }

@@ -5,6 +5,6 @@ namespace Phototastic.Common.Controls
     public interface IStrokedControl
     {
         Task UpdateStroke();
-        void UpdateStrokeWidth(int animationTimeInMillis);
+        void UpdateStrokeWidth(int animationTimeInMillis = 0);
     }
 }

@@ -21,6 +21,13 @@ namespace Phototastic.Common.Environment
         IgnoredException,
         ImageLoad,
         InAppBilling,
-        LifeCycle
+        LifeCycle,
+
+        ButtonClick,
+        Information,
+        LoadedCollage,
+        SubscriptionError,
+        UserFeedback,
+        COLLAGE_SET_TAP
     }
 }

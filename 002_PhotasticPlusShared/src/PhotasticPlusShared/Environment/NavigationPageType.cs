@@ -14,6 +14,21 @@ namespace Phototastic.Common.Environment
         DoneCollageCreationDialog,
         SubscriptionPurchase,
 
-        DesignsScreen
+        DesignsScreen,
+
+        MainPage,
+        CollageTemplateSelector,
+        DesignCategoryTemplates,
+        FreeModeCollageController,
+        CollageCreationPage,
+        CollageCreationTileContainerPage,
+        CollageDesigner,
+        Collage,
+        CollageSharingPage,
+        SubscriptionPage,
+        COLLAGE_SUBSCRIPTION,
+        PurchaseProductPage,
+        PurchasePremium,
+        PurchaseAssets
     }
 }

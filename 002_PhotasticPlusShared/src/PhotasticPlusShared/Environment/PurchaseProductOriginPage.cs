@@ -17,6 +17,18 @@ namespace Phototastic.Common.Environment
         TrendingDesigns,
         ServerAssets,
         NormalTemplates,
-        Upgrade
+        Upgrade,
+
+        Undefined,
+        NotSet,
+        HomePage,
+        HomePageNewDesigns,
+        YourCreationPage,
+        CreateCollage,
+        DESIGNS,
+        Trending,
+        AssetPack,
+        TileMask,
+        SimilarCollagesList
     }
 }

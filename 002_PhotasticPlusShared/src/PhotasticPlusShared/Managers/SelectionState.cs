@@ -6,6 +6,12 @@ namespace Phototastic.Common
         EmptyTileSelected,
         TextSelected,
         StickerSelected,
-        NothingSelected
+        NothingSelected,
+
+        PhotoSelected = TileWithContentSelected,
+        ImageSelected = TileWithContentSelected,
+        ContainerSelected = TileWithContentSelected,
+        TileSelected = EmptyTileSelected,
+        EmptyTileState = EmptyTileSelected
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using PCLStorage;
 
 namespace Phototastic.Common.Imaging {
@@ -15,6 +17,17 @@ namespace Phototastic.Common.Imaging {
     public ImageStore(int maxCapacity) {
       _maxCapacity = maxCapacity;
       _files = new List<IFile>();
+    }
+
+    /// <summary>
+    /// Writes the stream (e.g. a photo handed over by another app) into the file and keeps the file.
+    /// </summary>
+    public async Task StoreStream(Stream stream, IFile file) {
+      using (var target = await file.OpenAsync(PCLStorage.FileAccess.ReadAndWrite)) {
+        target.SetLength(0);
+        await stream.CopyToAsync(target);
+      }
+      Add(file);
     }
 
     public void Add(IFile storageFile) {

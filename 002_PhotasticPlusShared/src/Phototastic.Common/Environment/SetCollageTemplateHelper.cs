@@ -6,7 +6,7 @@ using Phototastic.Common.CollageStore.Templates;
 
 namespace Phototastic.Common.Environment
 {
-    public class SetCollageTemplateHelper
+    public static class SetCollageTemplateHelper
     {
         private static CommonAppEnvironment Environment => CommonAppEnvironment.Current;
 
@@ -43,7 +43,7 @@ namespace Phototastic.Common.Environment
             await SetCurrentCollageState(template.CollageState);
         }
 
-        public static async Task SetCurrentCollageState(CollageState collage)
+        public static async Task SetCurrentCollageState(this CollageState collage)
         {
             CollageState state = CollageDescriptionToCollageStateConverter.Convert(collage);
             await state.SaveAsNew(AppState.CollageStoreBaseFolder);

@@ -16,7 +16,20 @@ namespace Phototastic.Common.Extensions {
         case AspectRatio.FacebookTimeLine:
         case AspectRatio.Instagram:
         case AspectRatio.TwitterTweet:
+        case AspectRatio.InstagramProfile:
           return 1f;
+        case AspectRatio.FacebookEvent:
+          return 1.91f;
+        case AspectRatio.InstagramStory:
+          return 9 / 16d;
+        case AspectRatio.Portrait4_5:
+          return 4 / 5d;
+        case AspectRatio.Portrait3_5:
+          return 3 / 5d;
+        case AspectRatio.Landscape10_8:
+          return 10 / 8d;
+        case AspectRatio.Landscape5_3:
+          return 5 / 3d;
         case AspectRatio.InstagramHorizontal:
             return 1.908f;
         case AspectRatio.InstagramVertical:
@@ -46,7 +59,7 @@ namespace Phototastic.Common.Extensions {
       }
     }
 
-    public static AspectRatio GetAspect(float aspect) {
+    public static AspectRatio GetAspect(this float aspect) {
       var array = (AspectRatio[]) Enum.GetValues(typeof(AspectRatio));
       var valueAspectTuples = array.Select(a => new Tuple<AspectRatio, double>(a, a.GetAspect()));
       return valueAspectTuples.MinBy(a => Math.Abs(a.Item2 - aspect)).Item1;
@@ -88,6 +101,20 @@ namespace Phototastic.Common.Extensions {
           return AppResources.Horizontal;
         case AspectRatio.InstagramVertical:
           return AppResources.Vertical;
+        case AspectRatio.InstagramProfile:
+          return AppResources.Profile;
+        case AspectRatio.InstagramStory:
+          return AppResources.Story;
+        case AspectRatio.FacebookEvent:
+          return AppResources.Event;
+        case AspectRatio.Portrait4_5:
+          return "4:5";
+        case AspectRatio.Portrait3_5:
+          return "3:5";
+        case AspectRatio.Landscape10_8:
+          return "10:8";
+        case AspectRatio.Landscape5_3:
+          return "5:3";
         default:
           throw new ArgumentOutOfRangeException(nameof(aspect));
       }

@@ -11,7 +11,6 @@ using Phototastic.Common.CollageModel.CollageState.Overlay;
 using Phototastic.Common.Environment;
 using Phototastic.Common.Imaging;
 using Phototastic.Common.Resources;
-using Phototastic.Common.UND;
 using Phototastic10.Common.Controls.Manipulation;
 using Phototastic10.Views.CollageCreation;
 using PCLStorage;

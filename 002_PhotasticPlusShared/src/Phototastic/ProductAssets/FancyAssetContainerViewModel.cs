@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using Phototastic.Common.Environment;
-using Phototastic.Common.Helpers;
 using Galdaria.Common.Portable.InAppStore.Assets;
 using Galdaria.Common.Portable.Models;
 using Galdaria.Common.Portable.Network;

@@ -19,6 +19,8 @@ namespace Phototastic.Common.CollageStore.Templates
 		public string SourceAssetContainerName { get; set; }
 		[ProtoMember(3)]
 		public string DesignSourceFileName { get; set; }
+
+		public List<CollageState> Variations { get; } = new List<CollageState>();
 	}
 
 	public class CollageTemplatesRepo

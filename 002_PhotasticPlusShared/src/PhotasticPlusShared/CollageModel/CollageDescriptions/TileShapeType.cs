@@ -3,6 +3,8 @@ namespace Phototastic.Common.CollageModel.CollageDescriptions
     public enum TileShapeType
     {
         Square,
-        Polygon
+        Polygon,
+
+        Default = Square
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 using Phototastic.Common.CollageStore.Templates;
 
@@ -9,5 +10,7 @@ namespace Phototastic.Common.CollageStore.Templates
     public interface ICollageTemplate
     {
         string Name { get; }
+        CollageModel.CollageState.Collage.CollageState CollageState { get; }
+        List<CollageModel.CollageState.Collage.CollageState> Variations { get; }
     }
 }

@@ -8,7 +8,6 @@ using Galdaria.Common.Portable;
 using Galdaria.Common.Portable.Brushes.Image;
 using Galdaria.Common.Portable.Environment;
 using Galdaria.Common.Portable.Geometry;
-using Galdaria.Common.Portable.ObjectHelper;
 
 namespace Phototastic.Common.CollageControls.ModifyCollage
 {

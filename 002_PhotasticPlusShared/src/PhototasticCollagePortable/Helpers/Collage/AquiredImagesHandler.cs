@@ -7,7 +7,6 @@ using Galdaria.Common.Portable.Helpers;
 using PCLStorage;
 using Galdaria.Common.Portable.Brushes.Image;
 using Galdaria.Common.Portable.Geometry;
-using Phototastic.Common.CollageControls.Tiles;
 using System.Threading.Tasks;
 using Galdaria.Common.Portable.Extensions;
 using Galdaria.Common.Portable.StorageFiles;
@@ -17,7 +16,6 @@ using Phototastic.Common.CollageControls.ModifyCollage;
 using Phototastic.Common.Environment;
 using Galdaria.Common.Portable.Profiling;
 using Galdaria.Common.Portable.Imaging;
-using Galdaria.Common.Portable.Imaging.WriteableBitmapSupport;
 
 namespace Phototastic.Common
 {

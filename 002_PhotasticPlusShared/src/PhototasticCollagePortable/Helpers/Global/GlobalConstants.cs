@@ -5,12 +5,6 @@ using System.Linq;
 
 namespace Phototastic.Common
 {
-	public interface IGlobalConstants
-	{
-		string NoContentAssetRelativePath { get; }
-		string NoColorAssetRelativePath { get; }
-	}
-
 	public class GlobalConstants
 	{
 		public static IGlobalConstants Common { get; set; }

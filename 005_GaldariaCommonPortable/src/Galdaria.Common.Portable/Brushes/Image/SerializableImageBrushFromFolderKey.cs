@@ -17,13 +17,21 @@ namespace Galdaria.Common.Portable.Brushes.Image
 
         public int DecodePixelHeight { get; set; }
 
+        /// <summary>The file; callers that move it (a collage copying its files) change this provider in place.</summary>
         [ProtoMember(3)]
-        public string FolderKey { get; set; }
+        public FromFolderKeyStorageFileProvider StorageFileProvider { get; set; }
 
-        [ProtoMember(4)]
-        public string RelativePath { get; set; }
+        public string FolderKey
+        {
+            get { return StorageFileProvider?.Key; }
+            set { (StorageFileProvider ??= new FromFolderKeyStorageFileProvider()).Key = value; }
+        }
 
-        public FromFolderKeyStorageFileProvider StorageFileProvider => new FromFolderKeyStorageFileProvider(FolderKey, RelativePath);
+        public string RelativePath
+        {
+            get { return StorageFileProvider?.RelativePath; }
+            set { (StorageFileProvider ??= new FromFolderKeyStorageFileProvider()).RelativePath = value; }
+        }
 
         public SerializableImageBrushFromFolderKey()
         {
@@ -31,8 +39,7 @@ namespace Galdaria.Common.Portable.Brushes.Image
 
         public SerializableImageBrushFromFolderKey(FromFolderKeyStorageFileProvider fileProvider)
         {
-            FolderKey = fileProvider.Key;
-            RelativePath = fileProvider.RelativePath;
+            StorageFileProvider = fileProvider;
         }
 
         public async Task<IFile> GetImageFile()

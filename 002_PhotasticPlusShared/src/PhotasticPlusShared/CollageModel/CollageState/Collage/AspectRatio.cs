@@ -19,6 +19,25 @@ namespace Phototastic.Common.CollageModel.CollageState.Collage
         InstagramHorizontal,
         InstagramVertical,
         TwitterCover,
-        TwitterTweet
+        TwitterTweet,
+
+        FacebookEvent,
+        InstagramStory,
+        InstagramProfile,
+        Portrait4_5,
+        Portrait3_5,
+        Landscape10_8,
+        Landscape5_3,
+
+        Square = Aspect1To1,
+        Portrait3_4 = Aspect3To4,
+        Portrait9_16 = Aspect9To16,
+        Landscape4_3 = Aspect4To3,
+        Landscape16_9 = Aspect16To9,
+        FacebookTimeline = FacebookTimeLine,
+        FacebookThumbnail = FacebookProfile,
+        TwitterHeader = TwitterCover,
+        TwitterCard = TwitterTweet,
+        InstagramPost = Instagram
     }
 }

@@ -4,6 +4,7 @@ namespace Phototastic.Common.CollageModel.CollageState.Collage
     {
         Predefined,
         UserSetFromAsset,
-        UserSetFromFile
+        UserSetFromFile,
+        PhototasticServer
     }
 }

@@ -13,6 +13,7 @@ namespace Phototastic.Common.CollageModel.CollageState.Overlay
         Top = 0x04,
         Bottom = 0x08,
         VerticalCenter = 0x04 | 0x08, //0x0C
+        Center = HorizontalCenter,
 
         Justify = 0x40
     }

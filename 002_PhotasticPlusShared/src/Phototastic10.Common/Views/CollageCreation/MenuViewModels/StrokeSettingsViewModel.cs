@@ -210,7 +210,7 @@ namespace Phototastic10.Common.Views.CollageCreation.MenuViewModels
         {
             if (value > 0 && StrokeBrush == null)
             {
-                var defaultColor = HasTiles ? Constants.ColorConstants.DefaultPhotoFrameColor : Constants.ColorConstants.DefaultCollageFrameColor;
+                var defaultColor = HasTiles ? Phototastic.Common.Constants.ColorConstants.DefaultPhotoFrameColor : Phototastic.Common.Constants.ColorConstants.DefaultCollageFrameColor;
                 await SetBrush(new SerializableSolidColorBrush(defaultColor));
             }
 

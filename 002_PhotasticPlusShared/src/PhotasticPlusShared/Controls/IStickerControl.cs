@@ -1,0 +1,6 @@
+namespace Phototastic.Common.Controls
+{
+    public interface IStickerControl : IOverlayControl
+    {
+    }
+}
