@@ -9,7 +9,7 @@ namespace Galdaria.Common.Platform.Helpers
     {
         public static float OneDpInPixels { get; } = Application.Context.Resources.DisplayMetrics.Density;
 
-        public static int DpToIntPixels(float value)
+        public static int DpToIntPixels(this float value)
         {
             return (int)DpToPixels(value);
         }

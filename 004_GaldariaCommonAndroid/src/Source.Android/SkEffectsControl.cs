@@ -6,7 +6,6 @@ using Android.Content;
 using Android.Views;
 using Phototastic.Common.CollageModel.CollageState.Collage;
 using Phototastic.Common.Controls;
-using Phototastic.Common.Imaging.Effects;
 using SkiaSharp.Views.Android;
 using Galdaria.Common.Platform.Controls;
 using Galdaria.Common.Platform.Gestures;

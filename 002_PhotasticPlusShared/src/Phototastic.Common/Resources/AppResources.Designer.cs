@@ -1,11 +1,12 @@
 namespace Phototastic.Common.Resources {
     /// <summary>
     ///   The strings of Phototastic.Common (AppResources.resx), looked up in the current UI culture.
+    ///   It derives from the portable library's AppResources, so its callers also reach the library's strings (Size, Ok, Cancel...).
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class AppResources {
+    public class AppResources : global::Galdaria.Common.Portable.Resources.AppResources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -15,7 +16,7 @@ namespace Phototastic.Common.Resources {
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Resources.ResourceManager ResourceManager {
+        public static new global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Phototastic.Common.Resources.AppResources", typeof(AppResources).Assembly);
@@ -26,7 +27,7 @@ namespace Phototastic.Common.Resources {
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        public static global::System.Globalization.CultureInfo Culture {
+        public static new global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -65,9 +66,33 @@ namespace Phototastic.Common.Resources {
             }
         }
         
+        public static string Info {
+            get {
+                return ResourceManager.GetString("Info", resourceCulture);
+            }
+        }
+        
         public static string InfoCaps {
             get {
                 return ResourceManager.GetString("InfoCaps", resourceCulture);
+            }
+        }
+        
+        public static string NoInternetPleaseTryAgain {
+            get {
+                return ResourceManager.GetString("NoInternetPleaseTryAgain", resourceCulture);
+            }
+        }
+        
+        public static string Opacity {
+            get {
+                return ResourceManager.GetString("Opacity", resourceCulture);
+            }
+        }
+        
+        public static string ProblemWithPurchase {
+            get {
+                return ResourceManager.GetString("ProblemWithPurchase", resourceCulture);
             }
         }
         

@@ -12,6 +12,7 @@ using Application = Android.App.Application;
 using View = Android.Views.View;
 using Galdaria.Common.Portable.Exceptions;
 using Galdaria.Common.Portable.InAppStore;
+using Phototastic.Common.Resources;
 
 namespace PhototasticAndroid.InAppSubscription
 {

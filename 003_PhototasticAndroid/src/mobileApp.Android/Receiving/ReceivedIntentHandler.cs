@@ -6,7 +6,6 @@ using Phototastic.Common.CollageStore.Templates;
 using Phototastic.Common.Environment;
 using Phototastic.Common.Imaging;
 using PhototasticAndroid.Environment;
-using Galdaria.Common.Platform.Serialisation;
 using Galdaria.Common.Portable.Helpers;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation;

@@ -4,6 +4,7 @@ using System.Linq;
 using Android.Graphics;
 using Android.Views;
 using Galdaria.Common.Platform.Controls;
+using Galdaria.Common.Platform.Controls.ZoomControl;
 using Galdaria.Common.Platform.DebugLog;
 using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Portable.Geometry;

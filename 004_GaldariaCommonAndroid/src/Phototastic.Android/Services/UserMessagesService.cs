@@ -8,6 +8,7 @@ using Plugin.CurrentActivity;
 using Galdaria.Common.Portable.Exceptions;
 using Galdaria.Common.Portable.Interfaces;
 using Galdaria.Common.Platform.Helpers;
+using Phototastic.Common.Resources;
 
 namespace PhototasticAndroid.Environment
 {

@@ -12,6 +12,12 @@ namespace Galdaria.Common.Portable.Extensions
 			return value > ZeroTolerance;
 		}
 
+		/// <summary>True for a finite number (not NaN, not infinite).</summary>
+		public static bool IsRealNumber(this float value)
+		{
+			return !float.IsNaN(value) && !float.IsInfinity(value);
+		}
+
 		/// <summary>Milliseconds since 1970-01-01 UTC.</summary>
 		public static long ToUnixTime(this DateTime dateTime)
 		{

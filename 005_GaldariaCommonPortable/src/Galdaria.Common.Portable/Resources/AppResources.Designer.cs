@@ -16,7 +16,7 @@ namespace Galdaria.Common.Portable.Resources {
         private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal AppResources() {
+        protected AppResources() {
         }
         
         /// <summary>

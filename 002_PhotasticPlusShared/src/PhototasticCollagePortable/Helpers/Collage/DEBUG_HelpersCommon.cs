@@ -11,8 +11,6 @@ using Phototastic.Common.CollageStore.Templates;
 using System.Collections.Generic;
 using Galdaria.Common.Portable.Geometry;
 using Phototastic.Common.CollageControls;
-using Phototastic.Common.CollageModel.CollageState.TranslationStates;
-using Phototastic.Common.CollageModel.CollageState.BorderStates;
 using Phototastic.Common.CollageModel.CollageState.Overlay;
 using Phototastic.Common.ProductAssets;
 using Phototastic10.Common;

@@ -98,7 +98,7 @@ namespace Phototastic.Common
 
 			public string NoContentAssetRelativePath => "ic_menu_no_color.png";
 			public string NoColorAssetRelativePath => "ic_no_colour.png";
-			public static long MenuAnimationDurationInMilliSeconds => 600;
+			public static int MenuAnimationDurationInMilliSeconds => 600;
 		}
 
 		public class Windows : IGlobalConstants

@@ -17,7 +17,6 @@ using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageSelection.Adapters;
 using PhototasticAndroid.Screens.CollageSelection.ViewHolders;
 using PhototasticAndroid.Screens.CollageSelection.ViewModels;
-using PhototasticAndroid.TileGroups;
 using System;
 using Galdaria.Common.Platform.Controls;
 using Galdaria.Common.Platform.Extensions;

@@ -26,7 +26,6 @@ using Galdaria.Common.Portable.Helpers;
 using AndroidX.AppCompat.Widget;
 using PhototasticAndroid.Screens.CollageCreation;
 using PhototasticAndroid.Screens.CollageSelection.ViewHolders;
-using Galdaria.Common.Portable.Tasks;
 using Size2 = Galdaria.Common.Portable.Geometry.Size2;
 
 namespace PhototasticAndroid.Screens.Start

@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Runtime;
 using Java.Lang;
 using Phototastic.Common.Android.Helpers;
-using Phototastic.Common.Android.ViewModels.Helpers;
 using System;
 using System.Threading.Tasks;
 using Galdaria.Common.Portable.Exceptions;

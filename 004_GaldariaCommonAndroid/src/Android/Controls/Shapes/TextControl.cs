@@ -7,7 +7,6 @@ using Android.Content;
 using Android.Widget;
 using Phototastic.Common.CollageControls;
 using Phototastic.Common.CollageControls.ContainedShapes;
-using Phototastic.Common.CollageControls.ShapesCreation;
 using Phototastic.Common.CollageModel.CollageState.Overlay;
 using Phototastic.Common.Controls;
 using Skia;
@@ -326,8 +325,8 @@ namespace PhototasticAndroid.Controls.Shapes
 
     private void SetPaintFontSize()
     {
-      _textPaint.TextSize = TextOptions.FontSize;
-      _strokeTextPaint.TextSize = TextOptions.FontSize;
+      _textPaint.TextSize = (float)TextOptions.FontSize;
+      _strokeTextPaint.TextSize = (float)TextOptions.FontSize;
     }
 
     private void MeasureAndSetDimensions()
@@ -578,7 +577,7 @@ namespace PhototasticAndroid.Controls.Shapes
 
     private void UpdatePosition()
     {
-      if (State.Width > 0 && State.CenterX.IsRealNumber() && State.Height > 0 && State.CenterY.IsRealNumber())
+      if (State.Width > 0 && float.IsFinite(State.CenterX) && State.Height > 0 && float.IsFinite(State.CenterY))
       {
         TranslationX = State.CenterX - State.Width / 2;
         TranslationY = State.CenterY - State.Height / 2;

@@ -6,7 +6,7 @@ using Phototastic.Common.CollageControls;
 using Phototastic.Common.CollageModel.CollageState.Collage;
 using SkiaSharp;
 using Galdaria.Common.Platform.Gestures;
-using PhototasticAndroid.Controls.CollageControls.Skia;
+using Skia;
 using Galdaria.Common.Platform.Controls;
 using Galdaria.Common.Platform.Helpers;
 using Galdaria.Common.Portable.Brushes.Color;

@@ -12,10 +12,10 @@ using Phototastic.Common.Extensions;
 using PhototasticAndroid.Controls.CollageControls.Tile;
 using PhototasticAndroid.Extensions;
 using Galdaria.Common.Platform.Controls;
+using Galdaria.Common.Platform.Controls.ZoomControl;
 using Galdaria.Common.Platform.DebugLog;
 using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Platform.Gestures;
-using Galdaria.Common.Platform.Utils;
 using Galdaria.Common.Portable.Extensions;
 using PointF = Galdaria.Common.Portable.Geometry.PointF;
 

@@ -7,7 +7,6 @@ using Phototastic.Common;
 using Phototastic.Common.CollageControls;
 using Phototastic.Common.CollageModel.CollageState.Collage;
 using Phototastic.Common.Environment;
-using Phototastic.Common.Helpers;
 using PhototasticAndroid.Extensions;
 using Galdaria.Common.Platform.Extensions;
 

@@ -7,6 +7,7 @@ using PhototasticAndroid.Controls.CollageControls.Tile;
 using PhototasticAndroid.Controls.Shapes;
 using CollageShape = Phototastic.Common.CollageControls.CollageShape;
 using Galdaria.Common.Platform.Controls;
+using Galdaria.Common.Platform.Controls.ZoomControl;
 
 namespace PhototasticAndroid.Screens.CollageCreation
 {

@@ -5,8 +5,10 @@ using Galdaria.Common.Portable.Brushes.Image;
 using Galdaria.Common.Portable.Extensions;
 using Galdaria.Common.Portable.InAppStore.Assets;
 using Galdaria.Common.Portable.StorageFiles;
+using Phototastic.Common.Extensions;
 
-namespace Phototastic.Common.Extensions
+// in the namespace that its callers (the app's adjustment controls and dialogs) import
+namespace PhototasticAndroid.Extensions
 {
     public static class AssetModelExtensions
     {

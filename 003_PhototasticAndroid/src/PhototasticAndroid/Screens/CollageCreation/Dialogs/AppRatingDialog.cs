@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using Plugin.CurrentActivity;
 using Phototastic.Common.Environment;
-using Phototastic.Common.Localization;
 using PhototasticAndroid.Extensions;
 using Galdaria.Common.Platform.Helpers;
 using AlertDialog = Android.App.AlertDialog;

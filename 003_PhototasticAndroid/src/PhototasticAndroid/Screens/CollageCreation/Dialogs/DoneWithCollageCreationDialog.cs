@@ -10,7 +10,6 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using PCLStorage;
 using Plugin.CurrentActivity;
-using Phototastic.Common.Localization;
 using Phototastic10.Common;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls;

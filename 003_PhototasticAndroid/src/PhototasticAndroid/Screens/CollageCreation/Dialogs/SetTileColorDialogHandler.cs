@@ -5,16 +5,15 @@ using AndroidX.RecyclerView.Widget;
 using Android.Widget;
 using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Platform.Helpers;
+using Galdaria.Common.Portable.Helpers;
 using PhototasticAndroid.Extensions;
 using Phototastic.Common.Android.Collage.MenuControls;
 using Phototastic.Common.Android.Extensions;
 using PhototasticAndroid.Screens.CollageCreation.Menu.Adapter;
 using Phototastic.Common.Environment;
-using Phototastic.Common.Localization;
 using Phototastic.Common.Menu;
-using Galdaria.Common.Android.Extensions;
+using Galdaria.Common.Portable.InAppStore.Assets;
 using Phototastic.Common.Menu.AssetMenu;
-using Galdaria.Common.Platform.Localization;
 using AppEnvironment = PhototasticAndroid.Environment.AppEnvironment;
 
 namespace PhototasticAndroid.Screens.CollageCreation.Dialogs

@@ -43,7 +43,7 @@ namespace PhototasticAndroid.Screens.CollageSelection.Adapters
                 layout.Click -= OnCollageTemplateClick;
                 layout.Click += OnCollageTemplateClick;
                 
-                layout.CanvasDrawer = new CollageThumbnailDrawer(template);
+                layout.CanvasDrawer = new CollageThumbnailDrawer(template, new TileCollageThumbnailDrawerPaintProvider(), 0.0125f, false);
                 layout.Id = position;
             }
         }

@@ -7,7 +7,6 @@ using PhototasticAndroid.CustomViews;
 using PhototasticAndroid.Environment;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation;
-using PhototasticAndroid.Views;
 using Phototastic.Common.CollageStore.Templates;
 using Phototastic.Common.Environment;
 using Phototastic.Common.RecentCollages;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Phototastic.Common.CollageControls;
 using Phototastic.Common.CollageControls.Adorners;
 using Phototastic.Common.CollageControls.ContainedShapes;
-using Phototastic.Common.CollageModel.CollageState.Shape;
 using PhototasticAndroid.Controls.Shapes.Adorners.AdornerElements;
 using Galdaria.Common.Portable.Extensions;
 using Galdaria.Common.Portable.Helpers;

@@ -11,6 +11,12 @@ namespace Galdaria.Common.Platform.Controls.Transition
         LeftOut,
         RightOut,
         BottomOut,
-        TopOut
+        TopOut,
+
+        DownIn = BottomIn,
+        Left = LeftOut,
+        Right = RightOut,
+        Up = TopOut,
+        Down = BottomOut
     }
 }

@@ -10,6 +10,7 @@ using Galdaria.Common.Platform.Controls;
 using Galdaria.Common.Platform.DebugLog;
 using Galdaria.Common.Portable.Geometry;
 using PointF = Galdaria.Common.Portable.Geometry.PointF;
+using Matrix = Android.Graphics.Matrix;
 
 namespace Phototastic.Common.Android.Collage.CanvasDrawers
 {

@@ -12,6 +12,7 @@ using Phototastic.Common.Controls;
 using Phototastic.Common.Environment;
 using SkiaSharp;
 using Galdaria.Common.Platform.Controls;
+using Galdaria.Common.Platform.Controls.ZoomControl;
 using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Platform.Geometry;
 using Galdaria.Common.Platform.Gestures;

@@ -30,8 +30,6 @@ using Phototastic.Common.Android;
 using PhototasticAndroid.Environment;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.Fonts;
-using Phototastic.Common.Android.Collage.Controls;
-using PhototasticAndroid.Screens.CollageCreation.AddMoreImagesToTile;
 using PhototasticAndroid.Screens.CollageCreation.Menu.MenuButton;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl;
 

@@ -25,8 +25,6 @@ using Uri = Android.Net.Uri;
 using Phototastic.Common.Android;
 
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.Fonts;
-using Phototastic.Common.Android.Collage.Controls;
-using PhototasticAndroid.Screens.CollageCreation.AddMoreImagesToTile;
 using PhototasticAndroid.Screens.CollageCreation.Menu.MenuButton;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Android.App;
 using Phototastic10.Common;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.Fonts;
-using PhototasticAndroid.Screens.CollageCreation.AddMoreImagesToTile;
 using PhototasticAndroid.Screens.CollageCreation.Menu.MenuButton;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl;
 using Galdaria.Common.Platform;

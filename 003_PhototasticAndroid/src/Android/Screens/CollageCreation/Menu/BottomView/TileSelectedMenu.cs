@@ -6,7 +6,6 @@ using Android.Content;
 using Phototastic10.Common;
 using PhototasticAndroid.Environment;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.Fonts;
-using PhototasticAndroid.Screens.CollageCreation.AddMoreImagesToTile;
 using PhototasticAndroid.Screens.CollageCreation.Menu.MenuButton;
 using Phototastic.Common.Android.Collage.MenuControls;
 using Phototastic.Common.Android.Imaging;

@@ -3,13 +3,11 @@ using System.Collections.ObjectModel;
 using Phototastic.Common.CollageModel.CollageState.Collage;
 using Phototastic.Common.Extensions;
 using Phototastic.Common.ProductAssets;
-using Phototastic10.Common.Environment.Services.Navigation;
 using Phototastic10.Common.Views;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl.Base;
 using Galdaria.Common.Portable.Extensions;
 using Galdaria.Common.Portable.InAppStore.Assets;
-using Galdaria.Common.Portable.InAppStore.Assets.Enums;
 using Galdaria.Common.Portable.Profiling;
 
 namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
@@ -19,7 +17,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
         private readonly CollageController _collageController;
 
         public BackgroundAdjustmentControl(CollageController collageController)
-            : base(collageController, AssetType.Background, initialAssetIndex: 1)
+            : base(collageController, AssetType.Background, defaultSelectedAssetContainerPosition: 1)
         {
             _collageController = collageController;
         }

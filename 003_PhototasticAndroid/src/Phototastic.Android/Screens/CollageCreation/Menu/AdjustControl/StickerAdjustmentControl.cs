@@ -2,7 +2,6 @@ using Phototastic.Common.Extensions;
 using Phototastic10.Common.Views;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl.Base;
 using Galdaria.Common.Portable.InAppStore.Assets;
-using Galdaria.Common.Portable.InAppStore.Assets.Enums;
 using Galdaria.Common.Portable.Profiling;
 using Galdaria.Common.Portable.StorageFiles;
 

@@ -4,7 +4,8 @@ using Phototastic.Common.Android.Controls;
 using Phototastic.Common.CollageControls.ContainedShapes;
 using Phototastic.Common.ProductAssets;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl.Base;
-using Galdaria.Common.Portable.InAppStore.Assets.Enums;
+using Galdaria.Common.Portable.InAppStore.Assets;
+using Galdaria.Common.Portable.Resources;
 
 namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
 {
@@ -31,7 +32,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
             UpdateStrokeWidthVisibility();
             ReadBackSeekProgress();
 
-            var rootView = GetColorViewWithSeekbar(AssetContainers, Seek, position: 2);
+            var rootView = GetColorViewWithSeekbar(AssetContainers, Seek, numberOfRows: 2);
 
             return rootView;
         }

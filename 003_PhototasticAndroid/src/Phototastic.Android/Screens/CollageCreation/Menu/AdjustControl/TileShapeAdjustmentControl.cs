@@ -14,7 +14,6 @@ using PhototasticAndroid.Screens.CollageCreation.Menu.Adapter;
 using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Portable.Brushes.Image;
 using Galdaria.Common.Portable.InAppStore.Assets;
-using Galdaria.Common.Portable.InAppStore.Assets.Enums;
 using Galdaria.Common.Portable.Profiling;
 using Galdaria.Common.Portable.StorageFiles;
 using Galdaria.Common.Portable.Storage;

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Phototastic.Common.Android.Animation;
-using Phototastic10.Common.Android.Resources;
 using PhototasticAndroid.Environment;
 using PhototasticAndroid.Screens.CollageCreation.Menu.Adapter;
 using PhototasticAndroid.Screens.CollageCreation.Menu.MenuButton;

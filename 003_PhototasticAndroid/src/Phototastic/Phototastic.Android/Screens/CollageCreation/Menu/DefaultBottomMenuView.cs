@@ -5,13 +5,9 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Phototastic.Common.Android.CustomView.FullScreen;
-using Phototastic10.Common.Android.Resources;
 using PhototasticAndroid.Environment;
 using PhototasticAndroid.Extensions;
-using Galdaria.Common.Android.Environment;
 using Galdaria.Common.Platform.Extensions;
-using static GalaSoft.MvvmLight.Messaging.Messenger;
 using Switch = Android.Widget.Switch;
 
 namespace PhototasticAndroid.Screens.CollageCreation.Menu

@@ -7,7 +7,6 @@ using Phototastic.Common.ProductAssets;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation.Menu.ViewHolder;
 using PhototasticAndroid.Screens.Start.Store.Adapters;
-using Galdaria.Common.Platform.Android.Extensions;
 using Galdaria.Common.Portable.Helpers;
 using Galdaria.Common.Portable.InAppStore.Assets;
 

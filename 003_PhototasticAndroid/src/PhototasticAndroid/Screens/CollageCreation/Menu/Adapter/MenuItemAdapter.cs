@@ -6,10 +6,7 @@ using Android.Views;
 using Android.Graphics;
 using AndroidX.RecyclerView.Widget;
 using Phototastic.Common.Android.Extensions;
-using Phototastic.Common.DevEnvironment;
 using Phototastic.Common.Environment;
-using Phototastic.Common.Localization;
-using Phototastic.Common.Menu.AssetMenu.MenuButton;
 using PhototasticAndroid.Screens.CollageCreation.Menu.MenuButton;
 using Galdaria.Common.Platform.Helpers;
 

@@ -11,7 +11,6 @@ using PhototasticAndroid.Extensions;
 using AndroidX.RecyclerView.Widget;
 using Phototastic.Common.Android.Extensions;
 using Phototastic.Common.Environment;
-using Phototastic.Common.Localization;
 using Phototastic.Common.Menu.AssetMenu;
 using Phototastic.Common.ProductAssets;
 using PhototasticAndroid.Screens.CollageCreation.Dialogs;

@@ -13,7 +13,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
         private readonly List<SubscriptionUpgradeItem> _upgrades;
         private readonly Action<PurchaseProductOriginPage> _itemClick;
 
-        public SubscriptionItemAdapter(List<SubscriptionUpgradeItem> upgrades, Action<PurchaseProductOriginPage> itemClick)
+        public SubscriptionItemAdapter(List<SubscriptionUpgradeItem> upgrades, Action<PurchaseProductOriginPage> itemClick = null)
         {
             _upgrades = upgrades;
             _itemClick = itemClick;

@@ -11,6 +11,7 @@ using System.Collections.ObjectModel;
 using Galdaria.Common.Portable.Brushes.Color;
 using Galdaria.Common.Portable.Geometry;
 using Galdaria.Common.Portable.InAppStore.Assets;
+using Phototastic.Common.Resources;
 
 namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
 {

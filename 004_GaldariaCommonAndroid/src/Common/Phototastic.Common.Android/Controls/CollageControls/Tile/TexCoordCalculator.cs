@@ -16,6 +16,7 @@ using Galdaria.Common.Portable.Geometry;
 using Math = System.Math;
 using Object = Java.Lang.Object;
 using PointF = Galdaria.Common.Portable.Geometry.PointF;
+using Matrix = Android.Graphics.Matrix;
 
 namespace PhototasticAndroid.Controls.CollageControls.Tile
 {

@@ -12,7 +12,6 @@ using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Platform.Gestures;
 using Galdaria.Common.Platform.Helpers;
 using Galdaria.Common.Portable.Brushes.Image;
-using Galdaria.Common.Portable.Containers.Collages;
 using Galdaria.Common.Portable.Extensions;
 using Galdaria.Common.Portable.Geometry;
 using Galdaria.Common.Portable.StorageFolders;

@@ -34,6 +34,15 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu
         StickerSelected,
         EmptyTileSelected,
         TextSelected,
-        AddStickerMenu
+        AddStickerMenu,
+        StickerSearch,
+
+        MainMenu = DefaultMenu,
+        Undefined = None,
+        CollageBackground = BackgroundsMenu,
+        AdjustmenstMenu = AdjustmentMenu,
+        TileSelectedMenu = TileWithPhotoSelected,
+        StickerSelectedMenu = StickerSelected,
+        TextSelectedMenu = TextSelected
     }
 }

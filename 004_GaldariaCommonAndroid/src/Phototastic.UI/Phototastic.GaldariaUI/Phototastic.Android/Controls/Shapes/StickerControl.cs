@@ -1,33 +1,24 @@
 using System;
 using System.Threading.Tasks;
 using Android.Views;
-using PhototasticAndroid.Controls.Effects;
 using Phototastic.Common;
 using Phototastic.Common.CollageControls;
 using Phototastic.Common.CollageControls.ContainedShapes;
 using Phototastic.Common.CollageModel.CollageState.Overlay;
 using Phototastic.Common.Controls;
-using Phototastic.GaldariaUI.Platform.Controls.Shapes;
 using Galdaria.Common.Portable.Brushes.Image;
 using Galdaria.Common.Portable.Geometry;
-using Phototastic.Platform.Iterators.Controls;
 using Galdaria.Common.Platform.DebugLog;
 using Galdaria.Common.Platform.Extensions;
-using PhototasticAndroid.Platform.Controls.Shapes;
-using PhototasticAndroid.Geometry;
 using System.Linq;
 using Phototastic.Common.CollageModel.CollageState;
 using Android.Content;
 using Android.Util;
-using static Galdaria.Common.Portable.Brushes.BrushModel;
-using PhototasticAndroid.Brushes;
 using Android.App;
 using Android.OS;
 using Android.Runtime;
 using Android.Widget;
 using Android.Transitions;
-using PhototasticAndroid.Canvases;
-using PhototasticGaldaria.Platform.Controls;
 
 #nullable enable
 

@@ -6,7 +6,6 @@ using Phototastic.Common.CollageControls.ContainedShapes;
 using Phototastic.Common.CollageModel;
 using Phototastic.Common.CollageModel.CollageState.Collage;
 using Phototastic.Common.Extensions;
-using Phototastic.Common.ResizeArgs;
 using PhototasticAndroid.Screens.CollageCreation;
 using Galdaria.Common.Portable.Geometry;
 
@@ -34,14 +33,16 @@ namespace PhototasticAndroid.Controls.CollageControls.Manipulation {
                     break;
                 case ShapeType.Overlay:
                 case ShapeType.Shape:                   
+                case ShapeType.TextOverlay:
                     var overlayManipHandler = new OverlayControlManipulationHandler(shape as IContainedShapeWithState);
                     _registeredManipulationHandlers.Add(overlayManipHandler);
-                    break;
-                case ShapeType.TextOverlay:
                     break;
                 case ShapeType.Svg:
                     break;
                 case ShapeType.Image:
+                case ShapeType.Collage:
+                case ShapeType.Adorner:
+                case ShapeType.Undefined:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

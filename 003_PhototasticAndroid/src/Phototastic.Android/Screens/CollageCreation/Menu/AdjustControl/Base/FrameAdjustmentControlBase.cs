@@ -1,14 +1,12 @@
 using System;
 using Phototastic.Common.Android.Controls;
 using Phototastic.Common.Extensions;
-using Phototastic10.Common.CollageState.Collage;
 using Phototastic10.Common.Views.CollageCreation.MenuViewModels;
 using PhototasticAndroid.Extensions;
 using Galdaria.Common.Portable.Brushes;
 using Galdaria.Common.Portable.Brushes.Color;
 using Galdaria.Common.Portable.Brushes.Image;
 using Galdaria.Common.Portable.InAppStore.Assets;
-using Galdaria.Common.Portable.InAppStore.Assets.Enums;
 using Galdaria.Common.Portable.Profiling;
 
 namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl.Base

@@ -9,6 +9,7 @@ using PhototasticAndroid.Controls;
 using PhototasticAndroid.Screens.CollageCreation.Menu.Adapter;
 using Galdaria.Common.Portable.InAppStore.Assets;
 using Android.App;
+using Android.Content;
 using Android.Widget;
 using Java.Util.Functions;
 using PhototasticAndroid.CustomViews;
@@ -116,6 +117,19 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl.Base
         protected void AddFakeCameraAssetContainers(int position, Action action)
         {
             AssetContainers.Insert(position, FakeAssetContainerHelper.AddFakeGalleryOption(action));
+        }
+
+        /// <summary>
+        /// Request code under which the image picker returns one photo for the collage background (CollageController.HandlePhotoResult).
+        /// </summary>
+        public const int BackgroundImageRequestCode = 4;
+
+        protected void OpenGalleryForBackground()
+        {
+            var activity = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity;
+            var intent = new Intent(activity, typeof(Start.ImagePickerActivity));
+            intent.PutExtra("RequestCode", ImageAquiringService.SingleImageRequestCode);
+            activity.StartActivityForResult(intent, BackgroundImageRequestCode);
         }
 
         protected View GetColorViewWithSeekbar(System.Collections.ObjectModel.ObservableCollection<IAssetContainer> assetContainer, Phototastic.Common.Android.Controls.TextWithProgressCustomView seekbar, int numberOfRows = 2)

@@ -3,6 +3,7 @@ using Android.Views;
 using PhototasticAndroid.Controls.CollageControls.Tile;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl.Base;
 using Galdaria.Common.Portable.InAppStore.Assets;
+using Galdaria.Common.Portable.Resources;
 using Phototastic.Common.ProductAssets;
 using Phototastic.Common.Android.Controls;
 using Android.App;

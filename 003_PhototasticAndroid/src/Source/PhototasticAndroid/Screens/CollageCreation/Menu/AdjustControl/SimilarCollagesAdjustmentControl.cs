@@ -63,7 +63,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
             {
                 var size = new Galdaria.Common.Portable.Geometry.Size2F((float)SizeConstants.MaxCollageControlSize, (float)SizeConstants.MaxCollageControlSize);
                 var state = CollageDescriptionToCollageStateConverter.Convert(collage, size);
-                await CollageController.CollageShape.ApplyNewState(state, 400);
+                await CollageController.CollageShape.ApplyNewState(state, 400, false);
                 AppState.UndoRedoChain.AddCheckPoint();
             }
         }

@@ -12,7 +12,6 @@ using Android.Widget;
 using Phototastic.Common.Controls;
 using Phototastic.Common.CollageControls.Adorners;
 using Phototastic.Common.Environment;
-using Phototastic.Common.Helpers;
 using PhototasticAndroid.Screens.CollageCreation;
 using PointF = Galdaria.Common.Portable.Geometry.PointF;
 using Galdaria.Common.Platform.Extensions;
@@ -24,7 +23,7 @@ using Galdaria.Common.Portable.Helpers;
 
 namespace PhototasticAndroid.Controls.Shapes.Adorners.AdornerElements
 {
-    public class AdornerButtonView : ImageView, IAdornerElement
+    public class AdornerButtonView : ImageView, IAdornerElement, IControlProvider
     {
         private ZoomLayout _zoomLayout;
         private float _inverseZoom;

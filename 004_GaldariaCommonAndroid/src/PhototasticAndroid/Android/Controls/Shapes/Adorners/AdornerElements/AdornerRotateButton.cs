@@ -20,7 +20,6 @@ using Galdaria.Common.Platform.DebugLog;
 using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Platform.Gestures;
 using Java.Lang;
-using Galdaria.Common.Portable.Extensions.Numeric;
 using Phototastic.Common.Extensions;
 using PhototasticAndroid.Controls.CollageControls.Manipulation;
 using SizeConstants = Phototastic.Common.SizeConstants;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Phototastic10.Common.Android.Resources;
 using PhototasticAndroid.Environment;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation.Menu.MenuButton;

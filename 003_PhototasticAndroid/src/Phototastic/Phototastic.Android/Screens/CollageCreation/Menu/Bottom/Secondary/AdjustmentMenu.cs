@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Phototastic.Common.Android.Collage.MenuControls;
-using Phototastic10.Common.Android.Resources;
 using PhototasticAndroid.Environment;
 using PhototasticAndroid.Extensions;
 using PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl;

@@ -1,6 +1,7 @@
 using Android.Content;
 using AndroidX.RecyclerView.Widget;
 using Galdaria.Common.Platform.Extensions;
+using PhototasticAndroid.Screens.Start.Store;
 
 namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.AssetSelection
 {

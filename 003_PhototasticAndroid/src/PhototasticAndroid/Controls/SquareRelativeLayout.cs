@@ -1,0 +1,53 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+
+namespace PhototasticAndroid.Controls
+{
+    /// <summary>A RelativeLayout whose width follows its height (width = height * Aspect; a square by default).</summary>
+    public class SquareRelativeLayout : RelativeLayout
+    {
+        private float _aspect = 1f;
+
+        /// <summary>Width divided by height.</summary>
+        public float Aspect
+        {
+            get => _aspect;
+            set
+            {
+                _aspect = value;
+                RequestLayout();
+            }
+        }
+
+        public SquareRelativeLayout() : this(Application.Context)
+        {
+        }
+
+        public SquareRelativeLayout(Context context) : base(context)
+        {
+        }
+
+        public SquareRelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        protected SquareRelativeLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            var height = MeasureSpec.GetSize(heightMeasureSpec);
+            if (MeasureSpec.GetMode(heightMeasureSpec) == MeasureSpecMode.Unspecified)
+                height = (int)(MeasureSpec.GetSize(widthMeasureSpec) / Aspect);
+            var width = (int)(height * Aspect);
+
+            base.OnMeasure(MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.Exactly), MeasureSpec.MakeMeasureSpec(height, MeasureSpecMode.Exactly));
+        }
+    }
+}
