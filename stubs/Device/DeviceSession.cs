@@ -204,13 +204,18 @@ namespace Phototastic.Device
 				case "quit": QuitRequested = true; return null;
 				case "tap": return Tap(rest);
 				case "longtap": { var v = Find(args.FirstOrDefault(), Rest(rest, 1)); return OnUi(() => v.PerformLongClick() ? null : "device: nobody handled the long tap on " + v); }
-				case "item": Need(args, 2, "item LISTID POS [CHILDID]"); return Item(Find(args[0], null), Int(args[1]), args.Length > 2 ? args[2] : null);
-				case "type": Need(args, 2, "type ID TEXT"); return TypeText(Find(args[0], null), Rest(rest, 1));
+				case "item": Need(args, 2, "item LISTID[:N] POS [CHILDID]"); { var list = args[0].Split(':'); return Item(Find(list[0], list.Length > 1 ? list[1] : null), Int(args[1]), args.Length > 2 ? args[2] : null); }
+				case "type": Need(args, 2, "type ID TEXT"); return TypeText(FindTypeable(args[0]), Rest(rest, 1) == "\"\"" ? "" : Rest(rest, 1));
 				case "seek":
 				{
-					Need(args, 2, "seek ID VALUE");
-					if (!(Find(args[0], null) is SeekBar sb)) throw new DeviceException(args[0] + " is not a seek bar");
-					int value = Int(args[1]);
+					Need(args, 2, "seek ID|CAPTION VALUE");
+					// a slider without an id is reached by the view holding it or by the caption beside it (e.g. TextWithProgressCustomView's)
+					var name = string.Join(" ", args.Take(args.Length - 1));
+					var found = Find(name, null);
+					var sb = UiThread.Send(() => Shown(found).OfType<SeekBar>().FirstOrDefault() ?? TouchableWindows().SelectMany(w => Shown(w.root))
+						.Where(v => Same(TextOf(v), name) && v.Parent is ViewGroup).Select(v => Shown((ViewGroup)v.Parent).OfType<SeekBar>().FirstOrDefault()).FirstOrDefault(s => s != null));
+					if (sb == null) throw new DeviceException(name + " is not a seek bar");
+					int value = Int(args[args.Length - 1]);
 					return OnUi(() => { sb.SetProgressFromUser(value); return null; });
 				}
 				case "drag":
@@ -443,26 +448,30 @@ namespace Phototastic.Device
 		}
 
 		/// <summary>A finger pressed at (x1, y1) of the view, moved to (x2, y2) and lifted (view pixels).</summary>
-		static string Drag(View view, float x1, float y1, float x2, float y2) => OnUi(() =>
+		static string Drag(View view, float x1, float y1, float x2, float y2)
 		{
-			var (root, owner, sx, sy) = WindowPoint(view, x1, y1);
+			var (root, owner, sx, sy) = UiThread.Send(() => WindowPoint(view, x1, y1));
 			if (root == null) throw new DeviceException(view + " is not on the screen");
 			float dx = x2 - x1, dy = y2 - y1;
 			long t = Now;
 			const int steps = 10;
-			Dispatch(root, owner, MotionEvent.Obtain(t, t, MotionEventActions.Down, sx, sy, 0));
+			Input(root, owner, MotionEvent.Obtain(t, t, MotionEventActions.Down, sx, sy, 0));
 			for (int i = 1; i <= steps; i++)
-				Dispatch(root, owner, MotionEvent.Obtain(t, t + 16 * i, MotionEventActions.Move, sx + dx * i / steps, sy + dy * i / steps, 0));
-			Dispatch(root, owner, MotionEvent.Obtain(t, t + 16 * steps + 16, MotionEventActions.Up, sx + dx, sy + dy, 0));
+				Input(root, owner, MotionEvent.Obtain(t, t + 16 * i, MotionEventActions.Move, sx + dx * i / steps, sy + dy * i / steps, 0));
+			Input(root, owner, MotionEvent.Obtain(t, t + 16 * steps + 16, MotionEventActions.Up, sx + dx, sy + dy, 0));
 			return null;
-		});
+		}
+
+		/// <summary>One touch event as its own message of the UI loop, as Android's input queue delivers it: what the
+		/// app posts while handling it (e.g. an animation's start or cancel) runs before the next event.</summary>
+		static void Input(View root, object owner, MotionEvent e) => OnUi(() => { Dispatch(root, owner, e); return null; });
 
 		/// <summary>Two fingers about the view's centre spreading by SCALE and turning by ANGLE degrees.</summary>
-		static string Pinch(View view, float scale, float angle) => OnUi(() =>
+		static string Pinch(View view, float scale, float angle)
 		{
-			var (root, owner, cx, cy) = WindowPoint(view, view.Width / 2f, view.Height / 2f);
+			var (root, owner, cx, cy) = UiThread.Send(() => WindowPoint(view, view.Width / 2f, view.Height / 2f));
 			if (root == null) throw new DeviceException(view + " is not on the screen");
-			float r0 = Math.Max(20, Math.Min(view.Width, view.Height) / 6f);
+			float r0 = UiThread.Send(() => Math.Max(20, Math.Min(view.Width, view.Height) / 6f));
 			long t = Now;
 			const int steps = 10;
 			(float[] xs, float[] ys) At(float k)
@@ -472,19 +481,19 @@ namespace Phototastic.Device
 				return (new[] { cx - ux, cx + ux }, new[] { cy - uy, cy + uy });
 			}
 			var (x0, y0) = At(0);
-			Dispatch(root, owner, MotionEvent.Obtain(t, t, MotionEventActions.Down, x0[0], y0[0], 0));
-			Dispatch(root, owner, MotionEvent.Obtain(t, t + 8, MotionEventActions.Pointer2Down, x0, y0));
+			Input(root, owner, MotionEvent.Obtain(t, t, MotionEventActions.Down, x0[0], y0[0], 0));
+			Input(root, owner, MotionEvent.Obtain(t, t + 8, MotionEventActions.Pointer2Down, x0, y0));
 			for (int i = 1; i <= steps; i++)
 			{
 				var (xs, ys) = At(i / (float)steps);
-				Dispatch(root, owner, MotionEvent.Obtain(t, t + 8 + 16 * i, MotionEventActions.Move, xs, ys));
+				Input(root, owner, MotionEvent.Obtain(t, t + 8 + 16 * i, MotionEventActions.Move, xs, ys));
 			}
 			var (x1, y1) = At(1);
 			long end = t + 8 + 16 * steps;
-			Dispatch(root, owner, MotionEvent.Obtain(t, end + 8, MotionEventActions.Pointer2Up, x1, y1));
-			Dispatch(root, owner, MotionEvent.Obtain(t, end + 16, MotionEventActions.Up, x1[0], y1[0], 0));
+			Input(root, owner, MotionEvent.Obtain(t, end + 8, MotionEventActions.Pointer2Up, x1, y1));
+			Input(root, owner, MotionEvent.Obtain(t, end + 16, MotionEventActions.Up, x1[0], y1[0], 0));
 			return null;
-		});
+		}
 
 		#endregion
 
@@ -520,6 +529,18 @@ namespace Phototastic.Device
 					?? throw new DeviceException($"item {pos} has no {childId}");
 			});
 			return target != null ? TapView(target) : null;
+		}
+
+		/// <summary>The view with that id, else (a dialog's field built without an id) the only text field of the top-most window.</summary>
+		View FindTypeable(string id)
+		{
+			try { return Find(id, null); }
+			catch (DeviceException)
+			{
+				var fields = UiThread.Send(() => TouchableWindows().Take(1).SelectMany(w => Shown(w.root)).OfType<EditText>().ToList());
+				if (fields.Count == 1) return fields[0];
+				throw;
+			}
 		}
 
 		static string TypeText(View view, string text)

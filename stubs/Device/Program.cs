@@ -9,7 +9,7 @@ namespace Phototastic.Device
 	public static class Program
 	{
 		const string Usage = "usage: Phototastic.Device --device DIR [--share FILE...] [--app DIR]\n" +
-			"commands: screen | tap ID [N|TEXT] | longtap ID | item LISTID POS [CHILDID] | type ID TEXT | seek ID VALUE |\n" +
+			"commands: screen | tap ID [N|TEXT] | longtap ID | item LISTID[:N] POS [CHILDID] | type ID TEXT | seek ID VALUE |\n" +
 			"  drag ID X1 Y1 X2 Y2 | pinch ID SCALE ANGLE | pick [FILE...] | grant | deny | back | push KEY=VALUE... |\n" +
 			"  snap FILE.png | wait | quit";
 

@@ -15,7 +15,9 @@ namespace PCLStorage
 		public string Name => System.IO.Path.GetFileName(Path);
 		public string Path { get; }
 
-		public Task<Stream> OpenAsync(FileAccess fileAccess, CancellationToken cancellationToken = default)
+		public Task<Stream> OpenAsync(FileAccess fileAccess, CancellationToken cancellationToken = default) => Task.Run(() => OpenAsyncNow(fileAccess, cancellationToken));
+
+		private Task<Stream> OpenAsyncNow(FileAccess fileAccess, CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			EnsureExists();
@@ -25,7 +27,9 @@ namespace PCLStorage
 			return Task.FromResult(stream);
 		}
 
-		public Task DeleteAsync(CancellationToken cancellationToken = default)
+		public Task DeleteAsync(CancellationToken cancellationToken = default) => Task.Run(() => DeleteAsyncNow(cancellationToken));
+
+		private Task DeleteAsyncNow(CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			EnsureExists();

@@ -20,7 +20,9 @@ namespace PCLStorage
 		public string Name => System.IO.Path.GetFileName(System.IO.Path.TrimEndingDirectorySeparator(Path));
 		public string Path { get; }
 
-		public Task<IFile> CreateFileAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default)
+		public Task<IFile> CreateFileAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default) => Task.Run(() => CreateFileAsyncNow(desiredName, option, cancellationToken));
+
+		private Task<IFile> CreateFileAsyncNow(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			EnsureExists();
@@ -42,7 +44,9 @@ namespace PCLStorage
 			return Task.FromResult<IFile>(new FileSystemFile(path));
 		}
 
-		public Task<IFile> GetFileAsync(string name, CancellationToken cancellationToken = default)
+		public Task<IFile> GetFileAsync(string name, CancellationToken cancellationToken = default) => Task.Run(() => GetFileAsyncNow(name, cancellationToken));
+
+		private Task<IFile> GetFileAsyncNow(string name, CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			var path = System.IO.Path.Combine(Path, name);
@@ -51,7 +55,9 @@ namespace PCLStorage
 			return Task.FromResult<IFile>(new FileSystemFile(path));
 		}
 
-		public Task<IList<IFile>> GetFilesAsync(CancellationToken cancellationToken = default)
+		public Task<IList<IFile>> GetFilesAsync(CancellationToken cancellationToken = default) => Task.Run(() => GetFilesAsyncNow(cancellationToken));
+
+		private Task<IList<IFile>> GetFilesAsyncNow(CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			EnsureExists();
@@ -59,7 +65,9 @@ namespace PCLStorage
 			return Task.FromResult(files);
 		}
 
-		public Task<IFolder> CreateFolderAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default)
+		public Task<IFolder> CreateFolderAsync(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken = default) => Task.Run(() => CreateFolderAsyncNow(desiredName, option, cancellationToken));
+
+		private Task<IFolder> CreateFolderAsyncNow(string desiredName, CreationCollisionOption option, CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			EnsureExists();
@@ -84,7 +92,9 @@ namespace PCLStorage
 			return Task.FromResult<IFolder>(new FileSystemFolder(path));
 		}
 
-		public Task<IFolder> GetFolderAsync(string name, CancellationToken cancellationToken = default)
+		public Task<IFolder> GetFolderAsync(string name, CancellationToken cancellationToken = default) => Task.Run(() => GetFolderAsyncNow(name, cancellationToken));
+
+		private Task<IFolder> GetFolderAsyncNow(string name, CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			var path = System.IO.Path.Combine(Path, name);
@@ -93,7 +103,9 @@ namespace PCLStorage
 			return Task.FromResult<IFolder>(new FileSystemFolder(path));
 		}
 
-		public Task<IList<IFolder>> GetFoldersAsync(CancellationToken cancellationToken = default)
+		public Task<IList<IFolder>> GetFoldersAsync(CancellationToken cancellationToken = default) => Task.Run(() => GetFoldersAsyncNow(cancellationToken));
+
+		private Task<IList<IFolder>> GetFoldersAsyncNow(CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			EnsureExists();
@@ -101,7 +113,9 @@ namespace PCLStorage
 			return Task.FromResult(folders);
 		}
 
-		public Task<ExistenceCheckResult> CheckExistsAsync(string name, CancellationToken cancellationToken = default)
+		public Task<ExistenceCheckResult> CheckExistsAsync(string name, CancellationToken cancellationToken = default) => Task.Run(() => CheckExistsAsyncNow(name, cancellationToken));
+
+		private Task<ExistenceCheckResult> CheckExistsAsyncNow(string name, CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			var path = System.IO.Path.Combine(Path, name);
@@ -111,7 +125,9 @@ namespace PCLStorage
 			return Task.FromResult(result);
 		}
 
-		public Task DeleteAsync(CancellationToken cancellationToken = default)
+		public Task DeleteAsync(CancellationToken cancellationToken = default) => Task.Run(() => DeleteAsyncNow(cancellationToken));
+
+		private Task DeleteAsyncNow(CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			if (_isRoot)

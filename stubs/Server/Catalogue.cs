@@ -259,6 +259,7 @@ namespace Phototastic.Server
 			var sticker = StickerSize(design);
 			var stickerState = StickerState.GetDefault(new Vector2(design.Width - sticker, design.Height - sticker), new Vector2(1, 1), new Size2F(sticker, sticker), ImageBrush(key, StickerFile));
 			stickerState.ZIndex = state.TileStates.Count;
+			stickerState.IsPredefined = true; // the design's own: another design style replaces it
 			state.OverlayStates.Add(stickerState);
 
 			state.RecalcSizeFactors();

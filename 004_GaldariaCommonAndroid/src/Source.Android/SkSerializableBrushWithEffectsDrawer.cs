@@ -366,11 +366,11 @@ namespace Skia
             var brushScale = new Vector2((float)width / Bitmap.Width, (float)height / Bitmap.Height);
             var generalBrushScale = new Vector2(Model.BrushScale.X, Model.BrushScale.Y);
 
-            if (Stretch == BrushStretch.None)
+            if (Stretch == BrushStretch.None || Stretch == BrushStretch.Fill)
             {
                 generalBrushScale = brushScale;
             }
-            else if (Stretch == BrushStretch.UniformToFill)
+            else if (Stretch == BrushStretch.UniformToFill || Stretch == BrushStretch.ZoomedInToFillArea)
             {
                 var maxScale = Math.Max(brushScale.X, brushScale.Y);
                 generalBrushScale = new Vector2(maxScale, maxScale);

@@ -52,8 +52,9 @@ namespace Android.App
 		/// <summary>Window features (no title bar...): this stand-in's dialogs show a title only when one is set.</summary>
 		public bool RequestWindowFeature(int featureId) => true;
 		public void SetCanceledOnTouchOutside(bool cancel) { }
-		public View FindViewById(int id) => Window.DecorView.FindViewById(id);
-		public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
+		/// <summary>As on Android, the content view's views are found as soon as it is set, before the dialog shows.</summary>
+		public View FindViewById(int id) => Window.DecorView.FindViewById(id) ?? _content?.FindViewById(id);
+		public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
 
 		/// <summary>The dialog's own views, built from its parts (title, content).</summary>
 		protected virtual View BuildContent()

@@ -198,11 +198,13 @@ namespace Android.Widget
 			foreach (var c in visible)
 			{
 				var lp = c.LayoutParameters as LayoutParams ?? new LayoutParams(c.LayoutParameters ?? GenerateDefaultLayoutParams());
-				if (lp.Weight > 0 && mainExact && LpMain(lp) == 0) { totalWeight += lp.Weight; used += MainMargins(c); continue; }
-				if (lp.Weight > 0) totalWeight += lp.Weight;
+				// as Android measures it, a 0-size weighted child of a layout not sized exactly wraps its content and takes no share
+				bool wraps = lp.Weight > 0 && LpMain(lp) == 0 && MeasureSpec.GetMode(mainSpec) != MeasureSpecMode.Exactly;
+				if (lp.Weight > 0 && mainExact && LpMain(lp) == 0 && !wraps) { totalWeight += lp.Weight; used += MainMargins(c); continue; }
+				if (lp.Weight > 0 && !wraps) totalWeight += lp.Weight;
 				int mainChildSpec = LpMain(lp) == ViewGroup.LayoutParams.MatchParent && MeasureSpec.GetMode(mainSpec) != MeasureSpecMode.Exactly
 					? MeasureSpec.MakeMeasureSpec(Math.Max(0, MeasureSpec.GetSize(mainSpec) - mainPad - used - MainMargins(c)), MeasureSpec.GetMode(mainSpec))
-					: GetChildMeasureSpec(mainSpec, mainPad + used + MainMargins(c), LpMain(lp));
+					: GetChildMeasureSpec(mainSpec, mainPad + used + MainMargins(c), wraps ? ViewGroup.LayoutParams.WrapContent : LpMain(lp));
 				if (lp.Weight > 0 && MeasureSpec.GetMode(mainSpec) != MeasureSpecMode.Unspecified && LpMain(lp) == ViewGroup.LayoutParams.MatchParent)
 					mainChildSpec = MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
 				MeasureAlong(c, mainChildSpec);
@@ -219,7 +221,7 @@ namespace Android.Widget
 				foreach (var c in visible)
 				{
 					var lp = c.LayoutParameters as LayoutParams;
-					if (lp == null || lp.Weight <= 0)
+					if (lp == null || lp.Weight <= 0 || LpMain(lp) == 0 && MeasureSpec.GetMode(mainSpec) != MeasureSpecMode.Exactly)
 					{
 						used += ChildMain(c) + MainMargins(c);
 						continue;

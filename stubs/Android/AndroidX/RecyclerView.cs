@@ -208,7 +208,8 @@ namespace AndroidX.RecyclerView.Widget
 				_dirty = false;
 			}
 			RequestLayout();
-			UiThread.Post(() => { if (_dirty) Rebind(); });
+			// as on Android, a list off the window lays out nothing (OnAttachedToWindow rebinds it)
+			UiThread.Post(() => { if (_dirty && IsAttachedToWindow) Rebind(); });
 		}
 
 		void Bind(ViewHolder h, int position)
@@ -309,14 +310,15 @@ namespace AndroidX.RecyclerView.Widget
 				int crossSize = laneSize > 0 ? (int)(laneSize * span) : 0;
 				int offCross = vertical ? off.Left + off.Right : off.Top + off.Bottom;
 				int offMain = vertical ? off.Top + off.Bottom : off.Left + off.Right;
-				int crossSpec = laneSize > 0 ? GetChildMeasureSpec(MeasureSpec.MakeMeasureSpec(crossSize, MeasureSpecMode.Exactly), offCross, vertical ? lp.Width : lp.Height)
+				int crossSpec = laneSize > 0 ? GetChildMeasureSpec(MeasureSpec.MakeMeasureSpec(crossSize, crossMode), offCross, vertical ? lp.Width : lp.Height)
 					: MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
 				int lpMain = vertical ? lp.Height : lp.Width;
 				int mainSpec = lpMain >= 0 ? MeasureSpec.MakeMeasureSpec(lpMain, MeasureSpecMode.Exactly) : MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
 				if (vertical) v.Measure(crossSpec, mainSpec); else v.Measure(mainSpec, crossSpec);
 				int childMain = (vertical ? v.MeasuredHeight : v.MeasuredWidth) + offMain;
 				int childCross = (vertical ? v.MeasuredWidth : v.MeasuredHeight) + offCross;
-				crossWanted = Math.Max(crossWanted, laneSize > 0 ? 0 : childCross * lanes);
+				// a wrap_content list (at most) wants its items' cross size, as Android's auto-measure gives it
+				crossWanted = Math.Max(crossWanted, crossMode == MeasureSpecMode.Exactly ? 0 : childCross * lanes);
 				int start = _layout.Staggered ? laneEnds[lane] : rowStart;
 				int crossStart = (int)(lane * laneSize) + (vertical ? off.Left : off.Top);
 				if (laneSize == 0) crossStart = lane * (childCross) + (vertical ? off.Left : off.Top);

@@ -290,7 +290,13 @@ namespace Android.Host
 
 		static WindowRoots() { UiThread.Drained += Traverse; }
 
-		public static void ScheduleTraversal() => _scheduled = true;
+		/// <summary>As Android's traversal barrier: work posted after a layout request runs after the layout.</summary>
+		public static void ScheduleTraversal()
+		{
+			if (_scheduled) return;
+			_scheduled = true;
+			UiThread.Post(Traverse);
+		}
 
 		/// <summary>The roots on screen, bottom first, with the owner that places them.</summary>
 		public static IEnumerable<(View root, object owner)> Visible()

@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.Android.Google.BillingClient (Android.BillingClient.Api) and
 // Plugin.InAppBilling. Google Play can't be had here, so billing answers UNPAID: the client connects,
 // lists the requested products, owns nothing, and every purchase flow ends as cancelled by the user
-// with no purchase. Only a test's explicit BillingClient.GrantForTest call makes a product owned.
+// with no purchase. Only a test's explicit BillingClient.GrantForTest call makes a product owned
+// (then queries list it and a purchase flow for it ends paid).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -197,12 +198,17 @@ namespace Android.BillingClient.Api
 
 		public Task<BillingResult> AcknowledgePurchaseAsync(AcknowledgePurchaseParams p) => Task.FromResult(Ok());
 
-		/// <summary>Opens the store's purchase sheet; the user backs out of it: UserCanceled, no purchase.</summary>
+		/// <summary>Opens the store's purchase sheet; the user backs out of it: UserCanceled, no purchase.
+		/// Only for a product a test granted (GrantForTest) does the sheet end paid, handing the purchase over.</summary>
 		public BillingResult LaunchBillingFlow(Activity activity, BillingFlowParams p)
 		{
-			lock (LaunchedFlows) LaunchedFlows.Add(p.Sku?.Sku);
-			Logcat.Write('I', "Billing", "purchase flow for " + p.Sku?.Sku + ": cancelled (no purchases on this device)");
-			UiThread.Post(() => _listener?.OnPurchasesUpdated(new BillingResult(BillingResponseCode.UserCanceled, "User canceled"), null));
+			var sku = p.Sku?.Sku;
+			bool granted;
+			lock (Owned) granted = sku != null && Owned.Contains(sku);
+			lock (LaunchedFlows) LaunchedFlows.Add(sku);
+			Logcat.Write('I', "Billing", "purchase flow for " + sku + (granted ? ": paid (granted by a test)" : ": cancelled (no purchases on this device)"));
+			UiThread.Post(() => _listener?.OnPurchasesUpdated(granted ? Ok() : new BillingResult(BillingResponseCode.UserCanceled, "User canceled"),
+				granted ? new List<Purchase> { new Purchase(sku) } : null));
 			return Ok();
 		}
 	}

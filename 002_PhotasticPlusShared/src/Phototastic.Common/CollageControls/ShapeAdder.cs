@@ -42,7 +42,7 @@ namespace Phototastic.Common.CollageControls
             var maxSize = Math.Min(_collage.Width, _collage.Height) * StickerSizeFactor;
             var aspect = (float)imageSize.Width / imageSize.Height;
             var size = aspect > 1 ? new Size2F(maxSize, maxSize / aspect) : new Size2F(maxSize * aspect, maxSize);
-            var center = new Vector2(_collage.Width / 2, _collage.Height / 2);
+            var center = new Vector2(_collage.TotalWidth / 2, _collage.TotalHeight / 2); // overlays lie in the whole collage, borders included
 
             var state = StickerState.GetDefault(center, new Vector2(1, 1), size, new SerializableImageBrushFromFolderKey(fileProvider));
             state.ZIndex = HighestZIndex + OverlayZIndexStep;

@@ -35,6 +35,7 @@ namespace Galdaria.Common.Portable.Extensions
             using (Stream stream = await file.OpenAsync(FileAccess.ReadAndWrite).NoSyncBack())
             {
                 stream.Write(bytes, 0, bytes.Length);
+                stream.SetLength(bytes.Length);
             }
         }
 

@@ -239,8 +239,8 @@ namespace PhototasticAndroid.Screens.CollageCreation
 
 			var state = TextState.GetDefault();
 			state.Text = result.InputText;
-			state.CenterX = CollageShape.Width / 2;
-			state.CenterY = CollageShape.Height / 2;
+			state.CenterX = CollageShape.TotalWidth / 2;
+			state.CenterY = CollageShape.TotalHeight / 2;
 			state.ZIndex = ShapeRegister.ContainedShapes.Select(s => s.ZIndex).DefaultIfEmpty(0).Max() + OverlayZIndexStep;
 
 			if (await CollageShape.AddShape(state) is TextShape newText)
@@ -272,6 +272,15 @@ namespace PhototasticAndroid.Screens.CollageCreation
 
 				using (GetIsBusySetter())
 				{
+					if (requestCode == PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl.Base.ServerAssetContainerControlBase.BackgroundImageRequestCode)
+					{
+						// the photo picked in the background menu's gallery becomes the collage background
+						var background = await CollageState.CopyLocally(files.First());
+						await CollageShape.SetCollageBackgroundBrush(await Galdaria.Common.Portable.Brushes.Image.StorageFileProviderBrushExtensions.GetBrushProvider(background), AssetOrigin.UserSetFromFile);
+						AddUndoRedoCheckpoint();
+						return;
+					}
+
 					var imageStore = ImageAquiringService.ImageStore;
 					foreach (var file in files)
 					{

@@ -328,7 +328,7 @@ namespace PhototasticAndroid.Screens.CollageCreation
                         DEBUG_ShowBitmap(res.Bitmap.Copy(res.Bitmap.GetConfig(), false));
 						using (var image = SKImage.FromBitmap(res.Bitmap.ToSKBitmap()))
 						{
-							var data = image.Encode();
+							var data = image.Encode(SKEncodedImageFormat.Jpeg, GlobalConstants.JpegExportQuality);
 							var filename = "image-" + System.Guid.NewGuid() + ".jpg";
 							using (var bitmapFile = new Java.IO.File(directory, filename))
 							{

@@ -40,12 +40,13 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu
         /// </summary>
         public void SetMenuButton(ImageView menuButton)
         {
-            if (_menuButton != null)
-                _menuButton.Click -= MenuButton_Click;
-
+            // each built default menu keeps its own "+": the menu is built again without being shown when it is already on screen
             _menuButton = menuButton;
             if (_menuButton != null)
+            {
+                _menuButton.Click -= MenuButton_Click;
                 _menuButton.Click += MenuButton_Click;
+            }
         }
 
         public void ToggleMenu()
@@ -76,6 +77,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu
 
         private void MenuButton_Click(object sender, EventArgs e)
         {
+            _menuButton = sender as ImageView ?? _menuButton;
             ToggleMenu();
         }
 

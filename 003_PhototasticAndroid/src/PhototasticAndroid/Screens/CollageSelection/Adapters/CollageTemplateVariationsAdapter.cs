@@ -43,7 +43,8 @@ namespace PhototasticAndroid.Screens.CollageSelection.Adapters
                 layout.Click -= OnCollageTemplateClick;
                 layout.Click += OnCollageTemplateClick;
                 
-                layout.CanvasDrawer = new CollageThumbnailDrawer(template, new TileCollageThumbnailDrawerPaintProvider(), 0.0125f, false);
+                layout.CanvasDrawer = new CollageThumbnailDrawer(template, new TileCollageThumbnailDrawerPaintProvider(), 0.0125f,
+                    AppEnvironment.Current.PurchaseHelper.ShouldShowLockForCollageWithNumTiles(template.TileStates.Count));
                 layout.Id = position;
             }
         }

@@ -15,7 +15,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
         #region ### Construction ###
 
         public CollageFrameAdjustmentControl(CollageController collageController) :
-            base(collageController, AssetType.Frame)
+            base(collageController, AssetType.GenericFrameAndStroke)
         {
         }
 

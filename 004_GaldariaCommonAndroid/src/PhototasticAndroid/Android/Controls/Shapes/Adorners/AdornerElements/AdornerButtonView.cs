@@ -23,7 +23,7 @@ using Galdaria.Common.Portable.Helpers;
 
 namespace PhototasticAndroid.Controls.Shapes.Adorners.AdornerElements
 {
-    public class AdornerButtonView : ImageView, IAdornerElement, IControlProvider
+    public class AdornerButtonView : ImageView, IAdornerElement, IControlProvider, IManipulatable
     {
         private ZoomLayout _zoomLayout;
         private float _inverseZoom;
