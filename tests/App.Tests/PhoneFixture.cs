@@ -39,6 +39,8 @@ namespace App.Tests
 				using (var file = File.Create(path))
 					data.SaveTo(file);
 			}
+			// the gallery lists the newest first: each photo its own time, so their order is fixed
+			File.SetLastWriteTimeUtc(path, new DateTime(2026, 1, 1).AddMinutes(width));
 		}
 
 		/// <summary>Starts the app again from the launcher and lets it reach the Start screen.</summary>
