@@ -2,12 +2,10 @@ using System;
 
 namespace Phototastic.Common.CollageControls
 {
-    public class ShapeRegisterEventArgs : EventArgs
-    {
+    public class ShapeRegisterEventArgs : EventArgs {
         public IShape Shape { get; }
 
-        public ShapeRegisterEventArgs(IShape shape)
-        {
+        public ShapeRegisterEventArgs(IShape shape) {
             Shape = shape;
         }
     }

@@ -198,12 +198,4 @@ namespace PhototasticAndroid.Controls.CollageControls.Manipulation {
         }
 
     }
-
-    public class ShapeRegisterEventArgs : EventArgs {
-        public IShape Shape { get; }
-
-        public ShapeRegisterEventArgs(IShape shape) {
-            Shape = shape;
-        }
-    }
 }
