@@ -5,6 +5,7 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
+using Galdaria.Common.Platform.Controls;
 
 namespace PhototasticAndroid.Controls
 {
@@ -42,12 +43,8 @@ namespace PhototasticAndroid.Controls
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
-            var height = MeasureSpec.GetSize(heightMeasureSpec);
-            if (MeasureSpec.GetMode(heightMeasureSpec) == MeasureSpecMode.Unspecified)
-                height = (int)(MeasureSpec.GetSize(widthMeasureSpec) / Aspect);
-            var width = (int)(height * Aspect);
-
-            base.OnMeasure(MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.Exactly), MeasureSpec.MakeMeasureSpec(height, MeasureSpecMode.Exactly));
+            SquareLayoutBasedOnHeight.FollowHeight(ref widthMeasureSpec, ref heightMeasureSpec, Aspect);
+            base.OnMeasure(widthMeasureSpec, heightMeasureSpec);
         }
     }
 }

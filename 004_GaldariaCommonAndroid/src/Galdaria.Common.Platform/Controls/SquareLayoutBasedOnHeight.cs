@@ -34,12 +34,20 @@ namespace Galdaria.Common.Platform.Controls
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
+            FollowHeight(ref widthMeasureSpec, ref heightMeasureSpec, Aspect);
+            base.OnMeasure(widthMeasureSpec, heightMeasureSpec);
+        }
+
+        /// <summary>Exact specs whose width is the height * aspect (the height from the width when unspecified).</summary>
+        public static void FollowHeight(ref int widthMeasureSpec, ref int heightMeasureSpec, float aspect)
+        {
             var height = MeasureSpec.GetSize(heightMeasureSpec);
             if (MeasureSpec.GetMode(heightMeasureSpec) == MeasureSpecMode.Unspecified)
-                height = (int)(MeasureSpec.GetSize(widthMeasureSpec) / Aspect);
-            var width = (int)(height * Aspect);
+                height = (int)(MeasureSpec.GetSize(widthMeasureSpec) / aspect);
+            var width = (int)(height * aspect);
 
-            base.OnMeasure(MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.Exactly), MeasureSpec.MakeMeasureSpec(height, MeasureSpecMode.Exactly));
+            widthMeasureSpec = MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.Exactly);
+            heightMeasureSpec = MeasureSpec.MakeMeasureSpec(height, MeasureSpecMode.Exactly);
         }
     }
 }
