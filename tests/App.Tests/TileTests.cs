@@ -34,6 +34,20 @@ namespace App.Tests
 		/// <summary>A copy of the bitmap the first tile draws.</summary>
 		static SKBitmap TileBitmap() => Android.Host.UiThread.Send(() => ((TileBrush)((TileControl)FirstTile.Control).TileBrush).Bitmap?.Copy());
 
+		/// <summary>The middle of what the first tile shows (inside the selection frame): the tile drawn as the screen draws it.</summary>
+		static SKBitmap TilePicture() => Android.Host.UiThread.Send(() =>
+		{
+			var tile = (TileControl)FirstTile.Control;
+			var picture = Android.Graphics.Bitmap.CreateBitmap(tile.Width, tile.Height, Android.Graphics.Bitmap.Config.Argb8888);
+			using (var canvas = new Android.Graphics.Canvas(picture)) tile.Draw(canvas);
+			using (var whole = SkiaSharp.Views.Android.AndroidExtensions.ToSKBitmap(picture))
+			{
+				var middle = new SKBitmap();
+				whole.ExtractSubset(middle, SKRectI.Create(tile.Width / 4, tile.Height / 4, tile.Width / 2, tile.Height / 2));
+				return middle.Copy();
+			}
+		});
+
 		/// <summary>An editor with a gallery photo in a one-tile collage, the tile selected.</summary>
 		void OpenPhotoTile()
 		{
@@ -105,6 +119,7 @@ namespace App.Tests
 			var original = TilePhoto();
 			int width, height;
 			using (var before = TileBitmap()) (width, height) = (before.Width, before.Height);
+			using var whole = TilePicture();
 
 			var crop = Run("tap select_template_caption Crop");
 			Assert.Contains("[ImageCropActivity]", crop);
@@ -121,12 +136,18 @@ namespace App.Tests
 			Assert.NotEqual(original, TilePhoto());
 			using (var after = TileBitmap())
 				Assert.True(after.Width < width && after.Height < height, $"{width}x{height} -> {after.Width}x{after.Height}");
+			using var cropped = TilePicture();
+			Assert.NotEqual(whole.Pixels, cropped.Pixels);
 
+			// undo shows the whole photo again, redo the crop
 			Run("back");
 			Run("tap collageCreation_layout_UndoButton");
 			Assert.Equal(original, TilePhoto());
-			using (var undone = TileBitmap())
-				Assert.Equal((width, height), (undone.Width, undone.Height));
+			using (var undone = TilePicture())
+				Assert.Equal(whole.Pixels, undone.Pixels);
+			Run("tap collageCreation_layout_RedoButton");
+			using (var redone = TilePicture())
+				Assert.Equal(cropped.Pixels, redone.Pixels);
 		}
 
 		[Fact]

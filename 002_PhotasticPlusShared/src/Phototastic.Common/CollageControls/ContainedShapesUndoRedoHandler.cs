@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Galdaria.Common.Portable.Brushes.Image;
 using Phototastic.Common.CollageControls.ContainedShapes;
 using Phototastic.Common.CollageModel.CollageState;
 using Phototastic.Common.CollageModel.CollageState.Collage;
@@ -52,7 +53,11 @@ namespace Phototastic.Common.CollageControls
             switch (shape)
             {
                 case TileShape tile when state is TileState tileState:
+                    // the state keeps no pan/zoom of the picture: a tile whose photo changes shows the new one fitted, as a new photo is
+                    var photoChanged = Photo(tile.State) != Photo(tileState);
                     await tile.ApplyUndoRedoState(tileState);
+                    if (photoChanged)
+                        tile.FitAndCenterImage();
                     return true;
                 case StickerShape sticker when state is StickerState stickerState:
                     await sticker.ApplyUndoRedoState(stickerState);
@@ -66,6 +71,12 @@ namespace Phototastic.Common.CollageControls
                 default:
                     return false;
             }
+        }
+
+        private static (string, string) Photo(TileState state)
+        {
+            var photo = state.SwitchableImageBrush?.CurrentBrushProvider as SerializableImageBrushFromFolderKey;
+            return (photo?.FolderKey, photo?.RelativePath);
         }
     }
 }
