@@ -55,9 +55,22 @@ namespace App.Tests
 		private const string PremiumBadge = "design_premium_pack_shopping_cart_icon";
 		private readonly PhoneFixture _phone;
 
+		private readonly ContentServer _server;
+
 		public DesignsTests(PhoneFixture phone, ServerFixture server)
 		{
 			_phone = phone;
+			_server = server.Server;
+		}
+
+		private int Views(int designId) => _server.ViewCounts.TryGetValue(designId, out var views) ? views : 0;
+
+		/// <summary>Done → Save in the editor, and the dialog after it closed.</summary>
+		private void SaveCollage()
+		{
+			_phone.Device.Run("tap collageCreation_layout_ButtonDone");
+			Assert.Contains("saved", _phone.Device.Run("tap saveCollageLayout"));
+			_phone.Device.Run("tap debug_button_Close_Dialog");
 		}
 
 		/// <summary>The collage the editor on top holds.</summary>
@@ -81,6 +94,26 @@ namespace App.Tests
 			Assert.Equal("Design 102", collage.Name);
 			Assert.Equal(3, collage.TileStates.Count);
 			Assert.Single(collage.OverlayStates.OfType<StickerState>());
+		}
+
+		[Fact]
+		public void J6_SavingACollageMadeFromADesignCountsOneViewOfIt()
+		{
+			_phone.StartApp();
+			int views = Views(201);
+			_phone.Device.Run("item TrendingDesignCategoryRecyclerView 1");
+			Assert.Equal("Design 201", EditorCollage().Name);
+			SaveCollage();
+			Assert.Equal(views + 1, Views(201));
+
+			// a collage of the user's own photos counts no design
+			var counted = _server.ViewCounts.Values.Sum();
+			_phone.StartApp();
+			_phone.Device.Run("tap chooseFromPhotos");
+			_phone.Device.Run("item select_image_recyclerView 1");
+			_phone.Device.Run("tap done_button");
+			SaveCollage();
+			Assert.Equal(counted, _server.ViewCounts.Values.Sum());
 		}
 
 		[Fact]

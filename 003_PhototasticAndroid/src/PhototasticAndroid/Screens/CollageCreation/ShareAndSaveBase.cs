@@ -9,7 +9,7 @@ namespace PhototasticAndroid.Screens.CollageCreation
     /// <summary>
     /// Saves the collage in the editor for saving to the gallery or sharing: renders it without selection
     /// (CollageBitmapExporter, which also saves the collage state and writes its JPEGs) and puts it on top of
-    /// the user's creations.
+    /// the user's creations; a collage made from a design counts a view of that design on the server.
     /// </summary>
     public class ShareAndSaveBase
     {
@@ -31,6 +31,7 @@ namespace PhototasticAndroid.Screens.CollageCreation
             var designContainerName = environment.AppState.SelectedCollageTemplate.DesignSourceAssetContainerName;
             await environment.AppState.RecentCollagesStorage.AddOrUpdate(collage, designContainerName);
             environment.Analytics.LogCollageState(collage, designContainerName);
+            environment.TrendingDesignViewModel.UpdateTrendingCount();
 
             return result;
         }
