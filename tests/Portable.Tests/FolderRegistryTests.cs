@@ -9,14 +9,13 @@ namespace Portable.Tests
 	public class FolderRegistryTests
 	{
 		[Fact]
-		public void EveryKnownLocationResolvesToItsRegisteredFolder()
+		public void KnownLocationResolvesToItsRegisteredFolderAndOneWithoutAKeyIsRefused()
 		{
 			var registry = new FolderRegistry();
-			foreach (KnownLocation location in Enum.GetValues(typeof(KnownLocation)))
-				registry.Register(location, "/device/" + location + "/");
+			registry.Register(KnownLocation.ApplicationPackage, "/device/package/");
+			Assert.Equal("/device/package", registry.GetFolderName(KnownLocation.ApplicationPackage));
 
-			foreach (KnownLocation location in Enum.GetValues(typeof(KnownLocation)))
-				Assert.Equal("/device/" + location, registry.GetFolderName(location));
+			Assert.Throws<ArgumentOutOfRangeException>(() => registry.Register(KnownLocation.TempFolder, "/device/temp"));
 		}
 
 		[Fact]

@@ -41,7 +41,7 @@ namespace Portable.Tests
 					t.Result.Response.Close();
 					return path;
 				});
-				System.Environment.SetEnvironmentVariable("PHOTOTASTIC_API_URI", baseUri);
+				System.Environment.SetEnvironmentVariable("PHOTOTASTIC_SERVER_URI", baseUri);
 
 				var api = new ServerApiFactory(new HttpClientFactory(), new DummyNetworkAvailabilityChecker()).GetApi();
 				var result = await api.GetProductLicenses("user1");

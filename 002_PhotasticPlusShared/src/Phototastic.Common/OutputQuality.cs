@@ -5,8 +5,6 @@ namespace Phototastic.Common
     /// </summary>
     public enum OutputQuality
     {
-        Low = 1024,
-        Medium = 2048,
         High = 3072
     }
 }

@@ -1,7 +1,7 @@
 namespace Galdaria.Common.Portable.Environment
 {
-	/// <summary>Marks a class whose steps are logged (LogInfo).</summary>
-	public interface ILoggable
-	{
-	}
+    /// <summary>Marks a class whose steps are logged (LogInfo).</summary>
+    public interface ILoggable
+    {
+    }
 }

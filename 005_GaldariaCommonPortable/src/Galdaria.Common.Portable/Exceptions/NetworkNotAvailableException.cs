@@ -8,9 +8,5 @@ namespace Galdaria.Common.Portable.Exceptions
 		public NetworkNotAvailableException() : base("No network connection is available.")
 		{
 		}
-
-		public NetworkNotAvailableException(string message) : base(message)
-		{
-		}
 	}
 }

@@ -5,12 +5,5 @@ namespace Galdaria.Common.Portable.Geometry
     /// </summary>
     public struct Rectangle
     {
-        public int X;
-
-        public int Y;
-
-        public int Width;
-
-        public int Height;
     }
 }

@@ -42,11 +42,6 @@ namespace Galdaria.Common.Portable.Geometry
             return new Vector2(left.X + right.X, left.Y + right.Y);
         }
 
-        public static Vector2 operator -(Vector2 left, Vector2 right)
-        {
-            return new Vector2(left.X - right.X, left.Y - right.Y);
-        }
-
         public static Vector2 operator *(Vector2 value, float scale)
         {
             return new Vector2(value.X * scale, value.Y * scale);
@@ -65,16 +60,6 @@ namespace Galdaria.Common.Portable.Geometry
         public static Vector2 operator /(Vector2 left, Vector2 right)
         {
             return new Vector2(left.X / right.X, left.Y / right.Y);
-        }
-
-        public static bool operator ==(Vector2 left, Vector2 right)
-        {
-            return left.Equals(right);
-        }
-
-        public static bool operator !=(Vector2 left, Vector2 right)
-        {
-            return !left.Equals(right);
         }
 
         public bool Equals(Vector2 other)

@@ -116,9 +116,28 @@ namespace Galdaria.Common.Portable.StorageFolders
 
 		public static string GetKeyName(KnownLocation location)
 		{
-			if (!Enum.IsDefined(typeof(KnownLocation), location))
-				throw new ArgumentOutOfRangeException(nameof(location), location, null);
-			return location.ToString();
+			switch (location)
+			{
+				case KnownLocation.Local:
+				case KnownLocation.Global:
+				case KnownLocation.Temp:
+				case KnownLocation.Galdaria:
+				case KnownLocation.Samples:
+				case KnownLocation.Templates:
+				case KnownLocation.Resources:
+				case KnownLocation.InstalledProductsFolder:
+				case KnownLocation.PredefinedProductsFolder:
+				case KnownLocation.ApplicationPackage:
+				case KnownLocation.AppFolder:
+				case KnownLocation.DownloadFolder:
+				case KnownLocation.DesignFolder:
+				case KnownLocation.CollageStore:
+				case KnownLocation.MobileApplicationFolder:
+				case KnownLocation.AppDocuments:
+					return location.ToString();
+				default:
+					throw new ArgumentOutOfRangeException(nameof(location), location, null);
+			}
 		}
 	}
 }

@@ -577,7 +577,7 @@ namespace PhototasticAndroid.Controls.Shapes
 
     private void UpdatePosition()
     {
-      if (State.Width > 0 && float.IsFinite(State.CenterX) && State.Height > 0 && float.IsFinite(State.CenterY))
+      if (State.Width > 0 && State.CenterX.IsRealNumber() && State.Height > 0 && State.CenterY.IsRealNumber())
       {
         TranslationX = State.CenterX - State.Width / 2;
         TranslationY = State.CenterY - State.Height / 2;

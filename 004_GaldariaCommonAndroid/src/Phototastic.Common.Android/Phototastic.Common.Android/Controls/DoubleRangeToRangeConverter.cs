@@ -1,40 +1,25 @@
-using System;
-
 namespace Phototastic.Common.Android.Controls
 {
     /// <summary>
-    /// Maps a value of range A linearly onto range B and back (e.g. seek bar progress 0..100 to opacity 0.5..1).
-    /// Results are kept inside the target range.
+    /// <see cref="RangeToRangeConverter"/> for double values (e.g. seek bar progress 0..100 to opacity 0.5..1).
     /// </summary>
     public class DoubleRangeToRangeConverter
     {
-        private readonly double _minA;
-        private readonly double _maxA;
-        private readonly double _minB;
-        private readonly double _maxB;
+        private readonly RangeToRangeConverter _converter;
 
         public DoubleRangeToRangeConverter(double minA, double maxA, double minB, double maxB)
         {
-            _minA = minA;
-            _maxA = maxA;
-            _minB = minB;
-            _maxB = maxB;
+            _converter = new RangeToRangeConverter((float)minA, (float)maxA, (float)minB, (float)maxB);
         }
 
         public double ConvertAToB(double a)
         {
-            return Convert(a, _minA, _maxA, _minB, _maxB);
+            return _converter.ConvertAToB((float)a);
         }
 
         public double ConvertBToA(double b)
         {
-            return Convert(b, _minB, _maxB, _minA, _maxA);
-        }
-
-        private static double Convert(double value, double fromMin, double fromMax, double toMin, double toMax)
-        {
-            var result = toMin + (value - fromMin) * (toMax - toMin) / (fromMax - fromMin);
-            return Math.Max(Math.Min(toMin, toMax), Math.Min(Math.Max(toMin, toMax), result));
+            return _converter.ConvertBToA((float)b);
         }
     }
 }

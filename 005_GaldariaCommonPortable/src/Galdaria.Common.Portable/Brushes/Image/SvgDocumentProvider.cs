@@ -13,15 +13,6 @@ namespace Galdaria.Common.Portable.Brushes.Image
         [ProtoMember(1)]
         public string Svg { get; set; }
 
-        public SvgDocumentProvider()
-        {
-        }
-
-        public SvgDocumentProvider(string svg)
-        {
-            Svg = svg;
-        }
-
         public Task<SvgDocument> GetSvgDocument()
         {
             return Task.FromResult(SvgDocument.Parse(Svg));

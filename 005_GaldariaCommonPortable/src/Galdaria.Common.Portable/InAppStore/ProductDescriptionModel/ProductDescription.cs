@@ -4,14 +4,14 @@ using ProtoBuf;
 
 namespace Galdaria.Common.Portable.InAppStore.ProductDescriptionModel
 {
-	/// <summary>A product of the store as the app keeps it: the server's description plus what the store adds (price, expiry).</summary>
-	[ProtoContract]
-	public class ProductDescription : ProductDescriptionBase, IProductDescription
-	{
-		[ProtoMember(1)]
-		public DateTime? ExpirationDate { get; set; }
+    /// <summary>A product of the store as the app keeps it: the server's description plus what the store adds (price, expiry).</summary>
+    [ProtoContract]
+    public class ProductDescription : ProductDescriptionBase, IProductDescription
+    {
+        [ProtoMember(1)]
+        public DateTime? ExpirationDate { get; set; }
 
-		[ProtoMember(2)]
-		public string FormattedPrice { get; set; }
-	}
+        [ProtoMember(2)]
+        public string FormattedPrice { get; set; }
+    }
 }

@@ -1,7 +1,7 @@
 namespace Galdaria.Common.Portable.Serialization.Interfaces
 {
-	/// <summary>Reads objects from text.</summary>
-	public interface IFromStringDeserializer : IDeserializer<string>
-	{
-	}
+    /// <summary>Reads objects from text.</summary>
+    public interface IFromStringDeserializer : IDeserializer<string>
+    {
+    }
 }

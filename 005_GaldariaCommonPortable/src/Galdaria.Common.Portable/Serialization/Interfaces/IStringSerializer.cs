@@ -1,7 +1,7 @@
 namespace Galdaria.Common.Portable.Serialization.Interfaces
 {
-	/// <summary>Serializes objects to text and reads them back.</summary>
-	public interface IStringSerializer : IToStringSerializer, IFromStringDeserializer
-	{
-	}
+    /// <summary>Serializes objects to text and reads them back.</summary>
+    public interface IStringSerializer : IToStringSerializer, IFromStringDeserializer
+    {
+    }
 }

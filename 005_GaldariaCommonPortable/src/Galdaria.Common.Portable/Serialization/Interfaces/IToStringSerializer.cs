@@ -1,7 +1,7 @@
 namespace Galdaria.Common.Portable.Serialization.Interfaces
 {
-	/// <summary>Serializes objects to text.</summary>
-	public interface IToStringSerializer : ISerializer<string>
-	{
-	}
+    /// <summary>Serializes objects to text.</summary>
+    public interface IToStringSerializer : ISerializer<string>
+    {
+    }
 }

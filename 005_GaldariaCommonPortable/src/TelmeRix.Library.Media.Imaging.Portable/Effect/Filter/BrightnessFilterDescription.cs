@@ -24,13 +24,6 @@ namespace Galdaria.Imaging.Effect.Filter
             get { return Brightness != 0; }
         }
 
-        public BrightnessFilterDescription(float brightness)
-        {
-            Brightness = brightness;
-        }
-
-        public BrightnessFilterDescription() { }
-
         public override void Reset()
         {
             Brightness = 0;

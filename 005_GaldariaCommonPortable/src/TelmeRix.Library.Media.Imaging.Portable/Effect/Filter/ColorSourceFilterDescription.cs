@@ -25,13 +25,6 @@ namespace Galdaria.Imaging.Effect.Filter
             get { return Color.HasValue; }
         }
 
-        public ColorSourceFilterDescription(Color color)
-        {
-            Color = color;
-        }
-
-        public ColorSourceFilterDescription() { }
-
         public void Reset()
         {
             Color = null;

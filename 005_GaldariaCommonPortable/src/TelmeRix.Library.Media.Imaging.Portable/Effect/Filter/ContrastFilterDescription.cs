@@ -24,13 +24,6 @@ namespace Galdaria.Imaging.Effect.Filter
             get { return Contrast != 0; }
         }
 
-        public ContrastFilterDescription(float contrast)
-        {
-            Contrast = contrast;
-        }
-
-        public ContrastFilterDescription() { }
-
         public override void Reset()
         {
             Contrast = 0;

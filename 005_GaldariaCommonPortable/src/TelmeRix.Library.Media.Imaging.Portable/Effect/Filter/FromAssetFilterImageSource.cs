@@ -25,13 +25,6 @@ namespace Galdaria.Imaging.Effect.Filter
             get { return true; }
         }
 
-        public FromAssetFilterImageSource(ImageAsset asset)
-        {
-            Asset = asset;
-        }
-
-        public FromAssetFilterImageSource() { }
-
         public void Reset() { }
     }
 }

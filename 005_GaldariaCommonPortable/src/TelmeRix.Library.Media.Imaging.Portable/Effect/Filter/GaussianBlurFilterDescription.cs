@@ -24,13 +24,6 @@ namespace Galdaria.Imaging.Effect.Filter
             get { return KernelSize > 0; }
         }
 
-        public GaussianBlurFilterDescription(float kernelSize)
-        {
-            KernelSize = kernelSize;
-        }
-
-        public GaussianBlurFilterDescription() { }
-
         public override void Reset()
         {
             KernelSize = 0;

@@ -12,12 +12,5 @@ namespace Galdaria.Imaging.Effect.FilterEditors
     [ProtoInclude(104, typeof(NumericFilterEditorModel))]
     public interface IFilterEditorModel
     {
-        string Icon { get; set; }
-
-        string Name { get; set; }
-
-        string Description { get; set; }
-
-        int Priority { get; set; }
     }
 }
