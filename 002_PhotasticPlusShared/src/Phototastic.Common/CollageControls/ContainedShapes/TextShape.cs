@@ -164,6 +164,10 @@ namespace Phototastic.Common.CollageControls.ContainedShapes
             Control.UpdateFontFamily();
             Control.UpdateFontWeight();
             Control.UpdateTextAlignment();
+            Control.UpdateLetterSpacing();
+            Control.UpdateLineSpacingRatio();
+            Control.UpdateStrokeWidthRatio();
+            Control.UpdateStrokeBrush();
             Control.UpdateText();
             Control.UpdateIsInEditMode();
             await base.ApplyUndoRedoState(state);
