@@ -43,6 +43,8 @@ namespace Phototastic.Common.CollageControls.ModifyCollage
                 brushToImageSize[imageBrush] = imageSize;
             }
             photos = photos.Take(GlobalConstants.MaxFreePhotos).ToList();
+            if (!photos.Any())
+                return;
 
             int index = photos.Count - 1;
 
