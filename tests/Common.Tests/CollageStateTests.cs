@@ -50,6 +50,8 @@ namespace Common.Tests
 			var collagesFolder = await FileSystem.Current.LocalStorage.CreateFolderAsync("Collages", CreationCollisionOption.OpenIfExists);
 
 			await state.SaveAsNew(collagesFolder); // takes the collage into its own folder, with a copy of the sticker image
+			var savedAsNew = await CollageState.LoadCollageState(await FileSystem.Current.GetFileFromPathAsync(state.FilePath));
+			Assert.Equal(state.Key, savedAsNew.OverlayStates.OfType<StickerState>().Single().FileProvider.Key); // the file it wrote names the copy
 			var file = await state.Save();
 			var loaded = await CollageState.LoadCollageState(file);
 

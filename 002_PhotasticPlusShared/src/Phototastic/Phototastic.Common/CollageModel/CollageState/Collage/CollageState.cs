@@ -309,9 +309,9 @@ namespace Phototastic.Common.CollageModel.CollageState.Collage
 		{
 			Key = Guid.NewGuid().ToString();
 			await CreateFolderAndRegisterKey(baseFolder);
-			Save().WaitAndUnwrapException();
 			var fileProviders = GetFileProviders();
 			await CopyFilesToNewLocation(fileProviders);
+			Save().WaitAndUnwrapException();
 		}
 
 		public async Task CopyFilesToNewLocation(IEnumerable<FromFolderKeyStorageFileProvider> fileProviders)
@@ -399,7 +399,7 @@ namespace Phototastic.Common.CollageModel.CollageState.Collage
                 return null;
 
             var newName = Path.GetFileName(file.Path);
-            if (!await (await GetFolder()).FileExists(newName))
+            if (await (await GetFolder()).FileExists(newName))
 				newName = System.Guid.NewGuid().ToString() + Path.GetExtension(file.Path);
 
             return await CopyLocally(file, newName);
