@@ -208,7 +208,7 @@ namespace Phototastic10.Common.Views.CollageCreation.MenuViewModels
 
         private async void SetStrokeWidth(double value)
         {
-            if (value > 0 && StrokeBrush == null)
+            if (value > 0 && StrokeBrush == null && (HasTiles || ApplyToCollage))
             {
                 var defaultColor = HasTiles ? Phototastic.Common.Constants.ColorConstants.DefaultPhotoFrameColor : Phototastic.Common.Constants.ColorConstants.DefaultCollageFrameColor;
                 await SetBrush(new SerializableSolidColorBrush(defaultColor));
