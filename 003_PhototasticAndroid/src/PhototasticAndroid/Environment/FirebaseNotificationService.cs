@@ -43,15 +43,22 @@ namespace PhototasticAndroid.Notifications
                 var imageUrl = GetImage(message);
                 if (!string.IsNullOrEmpty(imageUrl))
                 {
-                    URL url = new URL(imageUrl);
-                    HttpURLConnection urlConnection = (HttpURLConnection)url.OpenConnection();
-                    urlConnection.DoInput = true;
-                    urlConnection.Connect();
-                    System.IO.Stream input = urlConnection.InputStream;
-                    Bitmap myBitmap = BitmapFactory.DecodeStream(input);
-                    urlConnection.Dispose();
+                    try
+                    {
+                        URL url = new URL(imageUrl);
+                        HttpURLConnection urlConnection = (HttpURLConnection)url.OpenConnection();
+                        urlConnection.DoInput = true;
+                        urlConnection.Connect();
+                        System.IO.Stream input = urlConnection.InputStream;
+                        Bitmap myBitmap = BitmapFactory.DecodeStream(input);
+                        urlConnection.Dispose();
 
-                    notificationBuilder.SetLargeIcon(myBitmap);
+                        notificationBuilder.SetLargeIcon(myBitmap);
+                    }
+                    catch (Exception ex)
+                    {
+                        ex.BreakAndLog("SendNotification");
+                    }
                 }
 
                 notificationBuilder.SetContentTitle(GetTitle(message))
