@@ -27,6 +27,7 @@ namespace PhototasticAndroid.Extensions
             var f2 = ((object)view).GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
             var propInfo = (EventHandlerList)f2?.GetValue(view, null);
             propInfo?.RemoveHandler(clickValue, propInfo[clickValue]);
+            view.SetOnClickListener(null);
         }
 
         public static void ShowProgress(this LoadingProgressDialogAnimation progress, bool showProgress)
