@@ -202,7 +202,7 @@ namespace PhototasticAndroid.Screens.CollageCreation
 		
 		public static void DEBUG_ShowBitmap(Bitmap bmp)
 		{
-			var settingsDialog = new Dialog(Application.Context);
+			var settingsDialog = new Dialog(This);
 			settingsDialog.SetContentView(LayoutInflater.From(Application.Context).Inflate(Resource.Layout.DEBUG_ShowBitmap_Layout, null));
 			settingsDialog.SetTitle("Bitmap");
 
@@ -325,7 +325,9 @@ namespace PhototasticAndroid.Screens.CollageCreation
 					var photoSaver = new ShareAndSaveBase(CollageController);
 					using (var res = await photoSaver.Save(SizeConstants.OutputQuality, this))
 					{                        
+#if DEBUG
                         DEBUG_ShowBitmap(res.Bitmap.Copy(res.Bitmap.GetConfig(), false));
+#endif
 						using (var image = SKImage.FromBitmap(res.Bitmap.ToSKBitmap()))
 						{
 							var data = image.Encode(SKEncodedImageFormat.Jpeg, GlobalConstants.JpegExportQuality);
