@@ -154,6 +154,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Dialogs
 			_dialog?.Hide();
 			_dialog?.Dismiss();
 			_dialog?.Dispose();
+			_dialogTcs.TrySetResult(true);
 		}
 
 		private void NavigateTheUserToPlayStore()
