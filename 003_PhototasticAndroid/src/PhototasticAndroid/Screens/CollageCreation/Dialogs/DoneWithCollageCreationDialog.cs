@@ -85,7 +85,11 @@ namespace PhototasticAndroid.Screens.CollageCreation.Dialogs
 			_dialog.SetContentView(view);
 			_dialog.SetCancelable(true);
 			_dialog.Show();
-			_dialog.CancelEvent += (s, e) => DimissDialog();
+			_dialog.CancelEvent += (s, e) =>
+			{
+				_dialogTcs.TrySetResult(false);
+				DimissDialog();
+			};
 		}
 
 		private void DimissDialog()
@@ -93,6 +97,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Dialogs
 			_dialog?.Hide();
 			_dialog?.Dismiss();
 			_dialog?.Dispose();
+			_dialogTcs.TrySetResult(true);
 		}
 
 		public static async Task<bool> ShowCollageCreationDoneDialog(CollageCreation.CollageController collageController)
