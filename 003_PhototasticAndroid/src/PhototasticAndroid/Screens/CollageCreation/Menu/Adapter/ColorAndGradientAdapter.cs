@@ -35,6 +35,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
         public override void OnBindViewHolder(RecyclerView.ViewHolder viewHolder, int position)
         {
             var vh = viewHolder as ColorAndGradientAdapterViewHolder;
+            vh.ColorItemSelector.RemoveAllViews();
 
             if (_assetContainer.DisplayedAssets[position] is BrushProviderAsset)
             {
