@@ -45,7 +45,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
 			// Open first item in menu initially
 			if (_defaultOpenFirstItem)
 			{
-				RunOnUiThread.Run(() => Onclick(0));
+				RunOnUiThread.Run(() => { if (_lastSelectedItemIndex == -1) Onclick(0); });
 			}
 
 			return viewHolder;
