@@ -99,6 +99,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
 		private readonly SquareRelativeLayout _selector;
 		private SkiaSharp.Views.Android.SKCanvasView _canvas;
 		SkiaSharp.Extended.Svg.SKSvg _svg;
+		private string _currentUrl;
 
 		public ServerAssetAdapterViewHolder(View itemView, Action<AdapterClickEventArgs> clickListener) : base(itemView)
 		{
@@ -113,6 +114,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
 		{
 			try
 			{
+				_currentUrl = url;
 				var isSvg = url.EndsWith(".svg");
 				
 				if (isSvg)
@@ -120,6 +122,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
 					_imageView.Alpha = 0;
 					using var client = new System.Net.Http.HttpClient();
 					var svgText = await client.GetStringAsync(url);
+					if (_currentUrl != url) return;
 					using var ms = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(svgText));
 					var svg = new SkiaSharp.Extended.Svg.SKSvg();
 					svg.Load(ms);
