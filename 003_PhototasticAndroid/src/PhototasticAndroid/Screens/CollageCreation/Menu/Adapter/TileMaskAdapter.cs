@@ -41,6 +41,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
         private int _lastSelectedIndex = -1;
         private readonly ObservableCollection<AssetModel> _assets = new ObservableCollection<AssetModel>();
         private List<SvgModelCanvasDrawer> _svgDrawers = new List<SvgModelCanvasDrawer>();
+        private readonly Dictionary<AssetModelView, int> _boundPositions = new Dictionary<AssetModelView, int>();
 
         public TileMaskAdapter(Action<AssetContainerViewModel, int> itemClick,
             AssetContainerViewModel assetContainerViewModel)
@@ -85,6 +86,8 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
                     assetModelView.ShowProgress(true);
                     ((ViewGroup)vh.ItemView).AddView(assetModelView);
                 }
+
+                _boundPositions[assetModelView] = position;
 
                 if (url != null)
                 {
@@ -132,7 +135,10 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.Adapter
                 RunOnUiThread.Run(() =>
                 {
                     _svgDrawers[position] = svgDrawer;
-                    SetSvgDrawer(view, svgDrawer);
+                    if (_boundPositions.TryGetValue(view, out var boundPosition) && boundPosition == position)
+                    {
+                        SetSvgDrawer(view, svgDrawer);
+                    }
                     NotifyItemChanged(position);
                 });
             }
