@@ -42,7 +42,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
             recyclerView.SetAssetRecyclerView();
 
             var groupCount = _similarTemplatesInitializer.CollageGroups.Count;
-            var adapter = new ChooseTemplateViewAdapter(recyclerView, position <= groupCount ?
+            var adapter = new ChooseTemplateViewAdapter(recyclerView, position < groupCount ?
                 _similarTemplatesInitializer.CollageGroups[position].Item2 : null, _collagePaintProvider, OnSelectedLayoutChanged);
             recyclerView.SetAdapter(adapter);
             return recyclerView;
