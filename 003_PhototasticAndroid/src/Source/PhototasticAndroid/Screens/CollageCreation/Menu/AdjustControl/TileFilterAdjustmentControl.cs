@@ -172,7 +172,9 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustControl
                     canvas.DrawBitmap(_original, SKRect.Create(Bitmap.Width, Bitmap.Height), paint);
 
                     TileControl.Redraw();
+                    var previousOutput = _outputImage;
                     _outputImage = Bitmap?.Copy();
+                    previousOutput?.Dispose();
                 }
             }
             catch (Exception ex)
