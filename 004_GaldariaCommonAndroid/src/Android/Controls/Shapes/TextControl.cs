@@ -339,6 +339,7 @@ namespace PhototasticAndroid.Controls.Shapes
         if (counter > 0)
         {
           _strokeTextPaint.TextSize = _strokeTextPaint.TextSize * .9f;
+          _textPaint.TextSize = _strokeTextPaint.TextSize;
         }
 
         foreach (var line in TextLines)
@@ -528,7 +529,7 @@ namespace PhototasticAndroid.Controls.Shapes
       {
         _textPaint.TextAlign = SKTextAlign.Right;
       }
-      if (textAlignment.HasFlag(TextAlignment.Center))
+      if (textAlignment.HasFlag(TextAlignment.Center) || textAlignment.HasFlag(TextAlignment.Justify))
       {
         _textPaint.TextAlign = SKTextAlign.Center;
       }
