@@ -26,7 +26,8 @@ namespace Galdaria.Common.Platform.Imaging
 
         public void EndFigure(bool isClosed)
         {
-            Close();
+            if (isClosed)
+                Close();
         }
 
         public void MoveTo(float x, float y)
