@@ -25,7 +25,8 @@ namespace Galdaria.Common.Platform.Imaging
 
         public void EndFigure(bool isClosed)
         {
-            this.Close();
+            if (isClosed)
+                this.Close();
         }
 
         public void MoveTo(float x, float y)
