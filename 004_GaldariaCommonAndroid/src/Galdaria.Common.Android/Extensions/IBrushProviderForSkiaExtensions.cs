@@ -415,7 +415,7 @@ namespace Galdaria.Common.Platform.Extensions
                 throw new ArgumentOutOfRangeException(nameof(brush));
             }
             var switchable = imageBrush as SerializableSwitchableImageBrush;
-            if (switchable != null)
+            if (switchable?.CurrentBrushProvider != null)
             {
                 return await GetBitmapFromImageBrush(switchable.CurrentBrushProvider).NoSyncBack();
             }
@@ -449,7 +449,8 @@ namespace Galdaria.Common.Platform.Extensions
             if (imageProvider != null)
             {
                 p = new Android.Graphics.Paint(Android.Graphics.PaintFlags.AntiAlias);
-                p.SetShader(new Android.Graphics.BitmapShader(imageProvider.GetBitmap().WaitAndUnwrapException(), imageTileMode, imageTileMode));
+                var tileMode = imageTileMode ?? Android.Graphics.Shader.TileMode.Clamp;
+                p.SetShader(new Android.Graphics.BitmapShader(imageProvider.GetBitmap().WaitAndUnwrapException(), tileMode, tileMode));
             }
 
             if (p == null)
