@@ -48,6 +48,10 @@ namespace Galdaria.Common.Platform.Helpers
                 alert.SetNegativeButton(negativeButtonText, (o, args) => tcs.TrySetResult(false));
             }
             ShowDialog(context, alert);
+            if ((context as Activity)?.IsFinishing == true)
+            {
+                tcs.TrySetResult(false);
+            }
             return await tcs.Task;
         }
 
@@ -71,6 +75,13 @@ namespace Galdaria.Common.Platform.Helpers
             AlertDialog.Builder dialog = new AlertDialog.Builder(context);
             dialog.SetTitle(title);
             dialog.SetCancelable(true);
+            dialog.SetOnCancelListener(new CancelListener(() =>
+            {
+                SoftKeyboardHelper.HideSoftKeyboardForced(InputEditText);
+                messageBoxResult.IsCancel = true;
+                InputEditText = null;
+                tcs.TrySetResult(messageBoxResult);
+            }));
             CommonAppEnvironment.Current.Analytics.LogEvent(EventType.Information, nameof(MessageBoxHelper), "DialogCreated");
             InputEditText = new EditText(context)
             {
@@ -115,6 +126,12 @@ namespace Galdaria.Common.Platform.Helpers
             });
 
             ShowDialog(context, dialog);
+            if ((context as Activity)?.IsFinishing == true)
+            {
+                messageBoxResult.IsCancel = true;
+                InputEditText = null;
+                tcs.TrySetResult(messageBoxResult);
+            }
             return await tcs.Task;
         }
 
@@ -126,6 +143,21 @@ namespace Galdaria.Common.Platform.Helpers
                 alert.Show();
                 CommonAppEnvironment.Current.Analytics.LogEvent(EventType.Information, nameof(MessageBoxHelper), "Dialog Shown");
 
+            }
+        }
+
+        private class CancelListener : Java.Lang.Object, IDialogInterfaceOnCancelListener
+        {
+            private readonly Action _onCancel;
+
+            public CancelListener(Action onCancel)
+            {
+                _onCancel = onCancel;
+            }
+
+            public void OnCancel(IDialogInterface dialog)
+            {
+                _onCancel();
             }
         }
 

@@ -224,7 +224,7 @@ namespace Android.App
 			View _view;
 			bool _cancelable = true;
 			readonly Dictionary<int, (string, EventHandler<DialogClickEventArgs>)> _buttons = new Dictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
-			EventHandler _cancel;
+			IDialogInterfaceOnCancelListener _cancel;
 
 			public Builder(Context context) : this(context, 0) { }
 			public Builder(Context context, int themeResId) { _context = context; _theme = themeResId; }
@@ -243,7 +243,7 @@ namespace Android.App
 			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _buttons[DialogInterface.ButtonNeutral] = (text, handler); return this; }
 			public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(_context.Resources.GetString(textId), handler);
 			public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(_context.Resources.GetString(textId), handler);
-			public Builder SetOnCancelListener(EventHandler handler) { _cancel = handler; return this; }
+			public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { _cancel = listener; return this; }
 
 			public AlertDialog Create()
 			{
@@ -253,7 +253,7 @@ namespace Android.App
 				d._view = _view;
 				foreach (var b in _buttons) d._buttons[b.Key] = b.Value;
 				d.SetCancelable(_cancelable);
-				if (_cancel != null) d.CancelEvent += _cancel;
+				if (_cancel != null) d.CancelEvent += (s, e) => _cancel.OnCancel(d);
 				return d;
 			}
 

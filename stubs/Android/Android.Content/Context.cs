@@ -207,6 +207,11 @@ namespace Android.Content
 		void Dismiss();
 	}
 
+	public interface IDialogInterfaceOnCancelListener : Android.Runtime.IJavaObject
+	{
+		void OnCancel(IDialogInterface dialog);
+	}
+
 	public static class DialogInterface
 	{
 		public const int ButtonPositive = -1, ButtonNegative = -2, ButtonNeutral = -3;
