@@ -2,6 +2,7 @@ using System.Linq;
 using Android.Host;
 using Android.Views;
 using Galdaria.Common.Platform.Extensions;
+using Galdaria.Common.Platform.Gestures;
 using Galdaria.Common.Portable.Brushes.Color;
 using Galdaria.Common.Portable.Brushes.Image;
 using Galdaria.Common.Portable.Media;
@@ -177,6 +178,24 @@ namespace App.Tests
 			Run("tap Add sticker");
 			Run("drag selector 200 100 -900 100");
 			Assert.Contains("[SubscriptionActivity]", Run("tap premium_image"));
+		}
+
+		[Fact]
+		public void J22_ATapLongAfterADoubleTapIsASingleTap()
+		{
+			var gestures = new CombinedGestureListener();
+			bool DoubleTap(long time)
+			{
+				foreach (var (action, at) in new[] { (MotionEventActions.Down, time), (MotionEventActions.Up, time + 50) })
+				{
+					var e = MotionEvent.Obtain(time, at, action, 100, 100, 0);
+					gestures.OnTouchEvent(e, e);
+				}
+				return gestures.DoubleTap;
+			}
+			Assert.False(DoubleTap(1000));
+			Assert.True(DoubleTap(1200));
+			Assert.False(DoubleTap(5000));
 		}
 
 		[Fact]

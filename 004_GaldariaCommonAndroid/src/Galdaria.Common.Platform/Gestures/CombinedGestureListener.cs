@@ -27,6 +27,7 @@ namespace Galdaria.Common.Platform.Gestures
         private PointF _downOnScreen;
         private long _downTime;
         private bool _isTapCandidate;
+        private bool _pinchOccurred;
         private PointF _lastTapOnScreen;
         private long _lastTapTime = long.MinValue;
 
@@ -121,6 +122,7 @@ namespace Galdaria.Common.Platform.Gestures
             AnyGestureInProgress = true;
             MoveInProgress = false;
             _isTapCandidate = true;
+            _pinchOccurred = false;
             _downOnScreen = GetFocus(screenEvent, -1);
             _downTime = screenEvent.EventTime;
 
@@ -142,6 +144,7 @@ namespace Galdaria.Common.Platform.Gestures
             PinchInProgress = fingers >= 2;
             if (PinchInProgress)
             {
+                _pinchOccurred = true;
                 GetSpanAndAngle(e, leavingPointerIndex, out _lastSpan, out _lastAngle);
             }
         }
@@ -190,12 +193,12 @@ namespace Galdaria.Common.Platform.Gestures
         {
             var upOnScreen = GetFocus(screenEvent, -1);
             var upTime = screenEvent.EventTime;
-            var wasPinch = PinchInProgress;
+            var wasPinch = PinchInProgress || _pinchOccurred;
             AnyGestureInProgress = MoveInProgress = PinchInProgress = false;
 
             if (_isTapCandidate && upTime - _downTime <= TapTimeoutInMillis)
             {
-                if (upTime - _lastTapTime <= DoubleTapTimeoutInMillis && Distance(upOnScreen, _lastTapOnScreen) <= DoubleTapSlop)
+                if (upTime <= _lastTapTime + DoubleTapTimeoutInMillis && Distance(upOnScreen, _lastTapOnScreen) <= DoubleTapSlop)
                 {
                     DoubleTap = true;
                     _lastTapTime = long.MinValue;
