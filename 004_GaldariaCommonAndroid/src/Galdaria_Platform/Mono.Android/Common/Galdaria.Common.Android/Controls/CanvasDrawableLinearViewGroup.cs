@@ -22,7 +22,7 @@ namespace Galdaria.Common.Platform.Controls
             }
         }
 
-        public override Orientation Orientation { get; set; } = Orientation.Vertical;
+        public override Orientation Orientation { get => base.Orientation; set => base.Orientation = value; }
 
         protected CanvasDrawableLinearViewGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
@@ -30,6 +30,7 @@ namespace Galdaria.Common.Platform.Controls
 
         protected CanvasDrawableLinearViewGroup(Context context) : base(context)
         {
+            base.Orientation = Orientation.Vertical;
         }
 
         protected CanvasDrawableLinearViewGroup(Context context, IAttributeSet attrs) : base(context, attrs)
