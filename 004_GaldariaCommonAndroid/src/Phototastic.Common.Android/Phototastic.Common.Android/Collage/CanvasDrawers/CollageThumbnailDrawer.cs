@@ -30,6 +30,7 @@ namespace Phototastic.Common.Android.Collage.CanvasDrawers
         public float MarginRatio { get; set; }
 
         private readonly List<Path> _polygons = new List<Path>();
+        private int _polygonsViewWidth;
 
         /// <param name="strokeFactor">Overrides the stroke width (in percentage of the calculated width)</param>
         public CollageThumbnailDrawer(CollageState collage, ICollageThumbnailDrawerPaintProvider paintProvider, float strokeFactor, bool showLock)
@@ -49,6 +50,13 @@ namespace Phototastic.Common.Android.Collage.CanvasDrawers
             if (view.Width <= 0 || viewWidth <= 0)
             {
                 return;
+            }
+
+            if (viewWidth != _polygonsViewWidth)
+            {
+                _polygons.ForEach(p => p?.Dispose());
+                _polygons.Clear();
+                _polygonsViewWidth = viewWidth;
             }
 
             int margin = (int)(viewWidth * MarginRatio);
