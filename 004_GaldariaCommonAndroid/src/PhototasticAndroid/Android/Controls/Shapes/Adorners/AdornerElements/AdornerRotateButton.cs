@@ -122,7 +122,7 @@ namespace PhototasticAndroid.Controls.Shapes.Adorners.AdornerElements
                 if (isTileShape)
                 {
                     AdornedShape.Width = width;
-                    AdornedShape.X = _initialPos.X - (shapeWidth - _intialSize.X) / 2;
+                    AdornedShape.X = _initialPos.X - (width - _intialSize.X) / 2;
                 }
                 else
                 {
@@ -138,7 +138,7 @@ namespace PhototasticAndroid.Controls.Shapes.Adorners.AdornerElements
             if (isTileShape)
             {
                 AdornedShape.Height = height;
-                AdornedShape.Y = _initialPos.Y - (shapeHeight - _intialSize.Y) / 2;
+                AdornedShape.Y = _initialPos.Y - (height - _intialSize.Y) / 2;
             }
             else
             {
