@@ -402,7 +402,7 @@ namespace PhototasticAndroid.Controls.CollageControls.Tile
                         _tileBrush?.RemoveBrush();
                     }
 
-                    if (newBitmap != oldBitmap)
+                    if (newBitmap != oldBitmap && _tileBrush?.Bitmap != oldBitmap)
                         oldBitmap?.Dispose();
                 }
                 catch (Exception e)
@@ -528,6 +528,7 @@ namespace PhototasticAndroid.Controls.CollageControls.Tile
                 {
                     _frameBitmap?.Dispose();
                     _frameBitmap = null;
+                    _loadedFrameBrush = null;
                 }
 
                 Redraw();
