@@ -45,6 +45,11 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.Asse
         private async void SetAssetAsyncVoid(AssetModel asset, AssetModelView view, int position)
         {
             await view.SetAssetAsync(asset);
+            int currentPosition = _recyclerView.GetChildAdapterPosition(view);
+            if (currentPosition != RecyclerView.NoPosition && currentPosition != position)
+            {
+                this.NotifyItemChanged(currentPosition);
+            }
             this.NotifyItemChanged(position);
         }
 
