@@ -19,6 +19,9 @@ namespace SkiaEffectsTest
 		private readonly SKRect _sourceRect;
 		private readonly FilterDescription _filter;
 		private readonly SKCanvasView _canvas;
+		private SkImageFilterHelper _applier;
+		private SKImageFilter _imageFilter;
+		private bool _filterRequested;
 
 		public EffectThumbnailViewBasedOnHeight(IntPtr a, Android.Runtime.JniHandleOwnership b) : base(a, b)
 		{
@@ -44,21 +47,40 @@ namespace SkiaEffectsTest
 			_canvas.PostInvalidate();
 		}
 
-		private async void Canvas_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
+		private void Canvas_PaintSurface(object sender, SKPaintSurfaceEventArgs e)
 		{
 			try
 			{
+				if (_imageFilter == null)
+				{
+					if (!_filterRequested)
+					{
+						_filterRequested = true;
+						LoadFilter();
+					}
+					return;
+				}
 				using (var canvas = e.Surface.Canvas)
 				{
-					using (var applier = new SkImageFilterHelper(_bitmap, _filter))
+					using (var paint = new SKPaint { ImageFilter = _imageFilter })
 					{
-						using (var paint = new SKPaint { ImageFilter = await applier.CreateFilter() })
-						{
-							canvas.DrawBitmap(_bitmap, _sourceRect, SKRect.Create(0, 0, e.Info.Width - 2, e.Info.Height - 2), paint);
-							paint.ImageFilter.Dispose();
-						}
+						canvas.DrawBitmap(_bitmap, _sourceRect, SKRect.Create(0, 0, e.Info.Width - 2, e.Info.Height - 2), paint);
 					}
 				}
+			}
+			catch (Exception ex)
+			{
+				Dbg.BreakAndLog(ex);
+			}
+		}
+
+		private async void LoadFilter()
+		{
+			try
+			{
+				_applier = new SkImageFilterHelper(_bitmap, _filter);
+				_imageFilter = await _applier.CreateFilter();
+				_canvas.PostInvalidate();
 			}
 			catch (Exception ex)
 			{
@@ -76,6 +98,11 @@ namespace SkiaEffectsTest
 				_canvas.PaintSurface -= Canvas_PaintSurface;
 				_canvas.Dispose();
 			}
+
+			_imageFilter?.Dispose();
+			_imageFilter = null;
+			_applier?.Dispose();
+			_applier = null;
 		}
 	}
 }
