@@ -333,6 +333,8 @@ namespace Skia
             catch (Exception ex)
             {
                 Dbg.BreakAndLog(ex);
+                _brushPending = false;
+                Redraw();
             }
         }
 
