@@ -58,7 +58,7 @@ namespace Galdaria.Common.Platform.Extensions
 
         public static void SaveAsJpg(this Bitmap bitmap, string path, int quality = 85)
         {
-            using (var s = new FileStream(path, FileMode.OpenOrCreate))
+            using (var s = new FileStream(path, FileMode.Create))
             {
                 bitmap.SaveAsJpg(s, quality);
             }
