@@ -15,6 +15,7 @@ namespace Galdaria.Common.Portable.Extensions
             using (Stream targetStream = await targetFile.OpenAsync(FileAccess.ReadAndWrite).NoSyncBack())
             {
                 await stream.CopyToAsync(targetStream);
+                targetStream.SetLength(targetStream.Position);
             }
         }
 
@@ -57,6 +58,7 @@ namespace Galdaria.Common.Portable.Extensions
             catch
             {
                 client.CancelAsync();
+                throw;
             }
             finally
             {
