@@ -33,7 +33,9 @@ namespace Galdaria.Common.Portable.Imaging.Svg.Proto.PathParts
         public void Transform(ref Matrix matrix)
         {
             Position = Vector2.TransformCoordinate(Position, matrix);
-            Size = Vector2.TransformCoordinate(Size, matrix);
+            var origin = Vector2.TransformCoordinate(new PointF(0, 0), matrix);
+            var transformedSize = Vector2.TransformCoordinate(Size, matrix);
+            Size = new PointF(transformedSize.X - origin.X, transformedSize.Y - origin.Y);
         }
 
         public void Rotate(float angleInRad, PointF center)
