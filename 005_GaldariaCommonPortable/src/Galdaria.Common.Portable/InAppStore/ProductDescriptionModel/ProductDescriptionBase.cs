@@ -71,7 +71,7 @@ namespace Galdaria.Common.Portable.InAppStore.ProductDescriptionModel
         {
             get
             {
-                if(NamePerCulture == null)
+                if(NamePerCulture == null || !NamePerCulture.Any())
                     return string.Empty;
                 var nameForCurrentCulture = NamePerCulture.FirstOrDefault(t => t.Key == CultureInfo.CurrentCulture.TwoLetterISOLanguageName);
                 return nameForCurrentCulture.Key.IsNullOrWhiteSpace() ? NamePerCulture[0].Value : nameForCurrentCulture.Value;
