@@ -13,7 +13,7 @@ namespace Galdaria.Common.Portable.Serialization.Implementation
 				var jArray = JArray.Parse(qToDeserialize);
 				return jArray.ToObject<Q>();
 			}
-			var jObject = JObject.Parse(qToDeserialize);
+			var jObject = JToken.Parse(qToDeserialize);
 			return jObject.ToObject<Q>();
 		}
 	}
