@@ -25,7 +25,7 @@ namespace Galdaria.Common.Portable.Storage.Implementation
 			}
 			set
 			{
-				if (Equals(_value, value)) return;
+				if (Equals(Value, value)) return;
 				_value = value;
 				_store.Backup(_propertyName, _value);
 			}
