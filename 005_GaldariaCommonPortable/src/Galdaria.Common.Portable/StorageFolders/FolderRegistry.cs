@@ -84,7 +84,7 @@ namespace Galdaria.Common.Portable.StorageFolders
 
 			foreach (var folderName in FolderNames)
 			{
-				if (normalized.StartsWith(folderName) && (maxStr == null || maxStr.Length < folderName.Length))
+				if (normalized.StartsWith(folderName) && (normalized.Length == folderName.Length || normalized[folderName.Length] == '\\' || normalized[folderName.Length] == '/') && (maxStr == null || maxStr.Length < folderName.Length))
 				{
 					key = TryGetKey(folderName);
 					relativePath = normalized.Substring(folderName.Length);
