@@ -45,9 +45,10 @@ namespace Galdaria.Common.Portable.Imaging.Svg.Proto
             Paths.Add(new ArcTo() {Size = new PointF(rx, ry), XAxisRotation = xAxisRotation, IsCounterClockwise = sweepFlag, Position = new PointF(x,y) });
         }
 
-        public void EndFigure(bool isOpen)
+        public void EndFigure(bool isClosed)
         {
-            Paths.Add(new Close());
+            if (isClosed)
+                Paths.Add(new Close());
         }
     }
 }
