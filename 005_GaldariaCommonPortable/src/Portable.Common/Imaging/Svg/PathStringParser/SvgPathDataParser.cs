@@ -43,6 +43,10 @@ namespace Galdaria.Common.Portable.Imaging.Svg.PathStringParser
                 {
                     throw new FormatException("Path data must start with a command: " + _data);
                 }
+                else if (command == 'Z' || command == 'z')
+                {
+                    throw new FormatException("Unexpected number after close command at " + _pos + " in " + _data);
+                }
                 else if (command == 'M' || command == 'm')
                 {
                     // numbers after a moveto are implicit linetos
@@ -50,6 +54,11 @@ namespace Galdaria.Common.Portable.Imaging.Svg.PathStringParser
                 }
                 Execute(command);
                 _lastCommand = char.ToUpperInvariant(command);
+            }
+            if (_figureOpen)
+            {
+                _sink.EndFigure(false);
+                _figureOpen = false;
             }
         }
 
@@ -64,6 +73,10 @@ namespace Galdaria.Common.Portable.Imaging.Svg.PathStringParser
                     _y = oy + Number();
                     _startX = _x;
                     _startY = _y;
+                    if (_figureOpen)
+                    {
+                        _sink.EndFigure(false);
+                    }
                     _sink.BeginFigure(_x, _y);
                     _figureOpen = true;
                     break;
