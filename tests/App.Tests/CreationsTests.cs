@@ -7,7 +7,7 @@ using Xunit;
 
 namespace App.Tests
 {
-	/// <summary>Issue 15: images shared from another app (J2), reopening (J7) and deleting (J8) a saved creation.</summary>
+	/// <summary>Images shared from another app (J2), reopening (J7) and deleting (J8) a saved creation.</summary>
 	[Collection("phone")]
 	public class CreationsTests
 	{

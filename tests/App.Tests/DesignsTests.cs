@@ -48,7 +48,7 @@ namespace App.Tests
 		}
 	}
 
-	/// <summary>Issues 5 and 13: the Home tab's design rows and the designs screen (J6), the coupon code (J28).</summary>
+	/// <summary>The Home tab's design rows and the designs screen (J6), the coupon code (J28).</summary>
 	[Collection("phone")]
 	public class DesignsTests : IClassFixture<ServerFixture>
 	{

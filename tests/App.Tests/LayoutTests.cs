@@ -12,7 +12,7 @@ using Xunit;
 
 namespace App.Tests
 {
-	/// <summary>Issue 10: tile shape, stroke and frame, aspect ratio, borders, background and layout (J14-J19), with the content server.</summary>
+	/// <summary>Tile shape, stroke and frame, aspect ratio, borders, background and layout (J14-J19), with the content server.</summary>
 	[Collection("phone")]
 	public class LayoutTests : IClassFixture<ServerFixture>
 	{

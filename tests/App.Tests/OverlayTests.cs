@@ -18,7 +18,7 @@ using Xunit;
 namespace App.Tests
 {
 	/// <summary>
-	/// Issues 11 and 12: text and stickers (J20, J21), arranging shapes and undo/redo (J22, J23) in the editor, with the
+	/// Text and stickers (J20, J21), arranging shapes and undo/redo (J22, J23) in the editor, with the
 	/// content server (stickers, labels) in-process. Gestures go as the device's fingers through the app's own touch dispatch.
 	/// </summary>
 	[Collection("phone")]

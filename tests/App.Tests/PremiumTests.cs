@@ -10,7 +10,7 @@ using Xunit;
 
 namespace App.Tests
 {
-	/// <summary>Issue 14: the subscription page and purchase (J26), the re-check at billing connect (J27), the rating dialog (J29), push notifications (J30).</summary>
+	/// <summary>The subscription page and purchase (J26), the re-check at billing connect (J27), the rating dialog (J29), push notifications (J30).</summary>
 	[Collection("phone")]
 	public class PremiumTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace App.Tests
 {
-	/// <summary>Issue 8: a collage from a grid template and its variations, the template for N photos (J4), free mode (J5).</summary>
+	/// <summary>A collage from a grid template and its variations, the template for N photos (J4), free mode (J5).</summary>
 	[Collection("phone")]
 	public class TemplateTests
 	{
