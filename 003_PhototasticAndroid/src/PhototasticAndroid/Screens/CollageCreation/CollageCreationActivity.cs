@@ -202,16 +202,16 @@ namespace PhototasticAndroid.Screens.CollageCreation
 		
 		public static void DEBUG_ShowBitmap(Bitmap bmp)
 		{
-			var settingsDialog = new Dialog(This);
-			settingsDialog.SetContentView(LayoutInflater.From(Application.Context).Inflate(Resource.Layout.DEBUG_ShowBitmap_Layout, null));
-			settingsDialog.SetTitle("Bitmap");
+			var bitmapDialog = new Dialog(This);
+			bitmapDialog.SetContentView(LayoutInflater.From(Application.Context).Inflate(Resource.Layout.DEBUG_ShowBitmap_Layout, null));
+			bitmapDialog.SetTitle("Bitmap");
 
-			View image = settingsDialog.FindViewById(Resource.Id.debug_imageView_Bitmap);
+			View image = bitmapDialog.FindViewById(Resource.Id.debug_imageView_Bitmap);
 			image.SetBackgroundDrawable(new BitmapDrawable(Application.Context.Resources, bmp));
 
-			settingsDialog.FindViewById(Resource.Id.debug_button_Close_Dialog).Click += delegate { settingsDialog.Dismiss(); };
+			bitmapDialog.FindViewById(Resource.Id.debug_button_Close_Dialog).Click += delegate { bitmapDialog.Dismiss(); };
 
-			settingsDialog.Show();
+			bitmapDialog.Show();
 		}
 
 		protected override async void OnCreate(Bundle bundle)

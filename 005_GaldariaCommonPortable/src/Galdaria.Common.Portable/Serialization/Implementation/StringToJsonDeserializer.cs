@@ -13,8 +13,8 @@ namespace Galdaria.Common.Portable.Serialization.Implementation
 				var jArray = JArray.Parse(qToDeserialize);
 				return jArray.ToObject<Q>();
 			}
-			var jObject = JToken.Parse(qToDeserialize);
-			return jObject.ToObject<Q>();
+			var jToken = JToken.Parse(qToDeserialize);
+			return jToken.ToObject<Q>();
 		}
 	}
 }

@@ -103,9 +103,9 @@ namespace PhototasticAndroid.Screens.CollageCreation.Dialogs
 		public static async Task<bool> ShowCollageCreationDoneDialog(CollageCreation.CollageController collageController)
 		{
 			_collageController = collageController;
-			var newAccountChoiceDialog = new DoneWithCollageCreationDialog();
-			newAccountChoiceDialog.CreateDialogAndShow();
-			return await newAccountChoiceDialog._dialogTcs.Task;
+			var doneDialog = new DoneWithCollageCreationDialog();
+			doneDialog.CreateDialogAndShow();
+			return await doneDialog._dialogTcs.Task;
 		}
 		
 		private async void SharePhoto()

@@ -64,7 +64,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.Asse
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
-            var isLollipops = ((LinearLayoutManager)_recyclerView.GetLayoutManager()).Orientation == AndroidX.RecyclerView.Widget.RecyclerView.Horizontal;
+            var isHorizontal = ((LinearLayoutManager)_recyclerView.GetLayoutManager()).Orientation == AndroidX.RecyclerView.Widget.RecyclerView.Horizontal;
             int gapInPixels = Galdaria.Common.Platform.Helpers.DisplayUnitsHelper.DpToIntPixels(1.2f);
             var layout = new ViewGroup.MarginLayoutParams(
                 ViewGroup.LayoutParams.MatchParent,
@@ -72,7 +72,7 @@ namespace PhototasticAndroid.Screens.CollageCreation.Menu.AdjustmenControls.Asse
             layout.SetMargins(0, 0, 0, 0);
             var assetView = new AssetModelView
             {
-                Orientation = isLollipops ? Android.Widget.Orientation.Vertical : Android.Widget.Orientation.Horizontal,
+                Orientation = isHorizontal ? Android.Widget.Orientation.Vertical : Android.Widget.Orientation.Horizontal,
                 MarginInPixel = gapInPixels,
                 LayoutParameters = layout
             };            
