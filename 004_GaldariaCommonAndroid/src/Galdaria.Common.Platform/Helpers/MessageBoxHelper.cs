@@ -47,8 +47,7 @@ namespace Galdaria.Common.Platform.Helpers
             {
                 alert.SetNegativeButton(negativeButtonText, (o, args) => tcs.TrySetResult(false));
             }
-            ShowDialog(context, alert);
-            if ((context as Activity)?.IsFinishing == true)
+            if (!ShowDialog(context, alert))
             {
                 tcs.TrySetResult(false);
             }
@@ -72,15 +71,20 @@ namespace Galdaria.Common.Platform.Helpers
             TaskCompletionSource<InputMessageBoxResult> tcs = new TaskCompletionSource<InputMessageBoxResult>();
 
             InputMessageBoxResult messageBoxResult = new InputMessageBoxResult();
+            void Cancelled()
+            {
+                messageBoxResult.IsCancel = true;
+                InputEditText = null;
+                tcs.TrySetResult(messageBoxResult);
+            }
+
             AlertDialog.Builder dialog = new AlertDialog.Builder(context);
             dialog.SetTitle(title);
             dialog.SetCancelable(true);
             dialog.SetOnCancelListener(new CancelListener(() =>
             {
                 SoftKeyboardHelper.HideSoftKeyboardForced(InputEditText);
-                messageBoxResult.IsCancel = true;
-                InputEditText = null;
-                tcs.TrySetResult(messageBoxResult);
+                Cancelled();
             }));
             CommonAppEnvironment.Current.Analytics.LogEvent(EventType.Information, nameof(MessageBoxHelper), "DialogCreated");
             InputEditText = new EditText(context)
@@ -119,31 +123,27 @@ namespace Galdaria.Common.Platform.Helpers
             dialog.SetNegativeButton(AppResources.Cancel, (sender, args) =>
             {
                 SoftKeyboardHelper.HideSoftKeyboardForced(InputEditText);
-                messageBoxResult.IsCancel = true;
-                InputEditText = null;
-                tcs.TrySetResult(messageBoxResult);
+                Cancelled();
                 dialog.Dispose();
             });
 
-            ShowDialog(context, dialog);
-            if ((context as Activity)?.IsFinishing == true)
+            if (!ShowDialog(context, dialog))
             {
-                messageBoxResult.IsCancel = true;
-                InputEditText = null;
-                tcs.TrySetResult(messageBoxResult);
+                Cancelled();
             }
             return await tcs.Task;
         }
 
-        private static void ShowDialog(Context context, AlertDialog.Builder alert)
+        private static bool ShowDialog(Context context, AlertDialog.Builder alert)
         {
 
             if ((context as Activity)?.IsFinishing != true)
             {
                 alert.Show();
                 CommonAppEnvironment.Current.Analytics.LogEvent(EventType.Information, nameof(MessageBoxHelper), "Dialog Shown");
-
+                return true;
             }
+            return false;
         }
 
         private class CancelListener : Java.Lang.Object, IDialogInterfaceOnCancelListener
