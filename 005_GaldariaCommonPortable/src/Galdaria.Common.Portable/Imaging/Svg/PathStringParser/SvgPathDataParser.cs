@@ -55,11 +55,7 @@ namespace Galdaria.Common.Portable.Imaging.Svg.PathStringParser
                 Execute(command);
                 _lastCommand = char.ToUpperInvariant(command);
             }
-            if (_figureOpen)
-            {
-                _sink.EndFigure(false);
-                _figureOpen = false;
-            }
+            EndFigure(false);
         }
 
         private void Execute(char command)
@@ -73,10 +69,7 @@ namespace Galdaria.Common.Portable.Imaging.Svg.PathStringParser
                     _y = oy + Number();
                     _startX = _x;
                     _startY = _y;
-                    if (_figureOpen)
-                    {
-                        _sink.EndFigure(false);
-                    }
+                    EndFigure(false);
                     _sink.BeginFigure(_x, _y);
                     _figureOpen = true;
                     break;
@@ -113,16 +106,21 @@ namespace Galdaria.Common.Portable.Imaging.Svg.PathStringParser
                     ArcTo(rx, ry, rotation, largeArc, sweep, ox + Number(), oy + Number());
                     break;
                 case 'Z':
-                    if (_figureOpen)
-                    {
-                        _sink.EndFigure(true);
-                        _figureOpen = false;
-                    }
+                    EndFigure(true);
                     _x = _startX;
                     _y = _startY;
                     break;
                 default:
                     throw new FormatException("Unknown path command '" + command + "' in " + _data);
+            }
+        }
+
+        private void EndFigure(bool isClosed)
+        {
+            if (_figureOpen)
+            {
+                _sink.EndFigure(isClosed);
+                _figureOpen = false;
             }
         }
 
