@@ -4,7 +4,6 @@ namespace Galdaria.Common.Portable.Storage.Implementation
 {
 	public class KeyValueStoreSetting<T>
 	{
-		private T _value;
 		private readonly T _defaultValue;
 		private readonly string _propertyName;
 		private readonly IKeyValueStore _store;
@@ -20,14 +19,12 @@ namespace Galdaria.Common.Portable.Storage.Implementation
 		{
 			get
 			{
-				_value = _store.Restore(_propertyName, _defaultValue);
-				return _value;
+				return _store.Restore(_propertyName, _defaultValue);
 			}
 			set
 			{
 				if (Equals(Value, value)) return;
-				_value = value;
-				_store.Backup(_propertyName, _value);
+				_store.Backup(_propertyName, value);
 			}
 		}
 	}
