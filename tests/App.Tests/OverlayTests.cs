@@ -1,6 +1,7 @@
 using System.Linq;
 using Android.Host;
 using Android.Views;
+using Galdaria.Common.Platform.Controls.ZoomControl;
 using Galdaria.Common.Platform.Extensions;
 using Galdaria.Common.Platform.Gestures;
 using Galdaria.Common.Portable.Brushes.Color;
@@ -115,6 +116,11 @@ namespace App.Tests
 			Assert.Equal("Lobster-Regular.ttf", Text.TextOptions.FontFamilyName);
 
 			Run("item submenu_recycler_view 2");   // Color: the fill, then the outline with its width
+			// the taller colour menu zooms the collage again: the text turned by its button gets buttons sized for the new zoom
+			var button = UiThread.Send(() => ((ViewGroup)Controller.CollageShape.GetView()).GetChildren().OfType<AdornerRotateButton>().Single());
+			var from = OnContainer(button.Center.X, button.Center.Y);
+			Drag(from, (from.x + 40, from.y - 40));
+			Assert.Equal(UiThread.Send(() => 1 / ((ZoomLayout)Controller.CollageShape.GetView().Parent).Scale), button.ScaleX, 3);
 			Run("tap text_color_item_selector 4");
 			var fill = Assert.IsType<SerializableSolidColorBrush>(Text.ForegroundBrush).Color;
 			Assert.NotEqual(Color.Black, fill);

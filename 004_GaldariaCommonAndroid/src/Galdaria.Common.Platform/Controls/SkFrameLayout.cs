@@ -119,13 +119,13 @@ namespace Galdaria.Common.Platform.Controls
         {
             base.Dispose(disposing);
             FreeBitmap();
+            PaintSurfaceEvent = null;
         }
 
         private void FreeBitmap()
         {
             bitmap.RecycleAndDispose();
             bitmap = null;
-            PaintSurfaceEvent = null;
         }
     }
 }

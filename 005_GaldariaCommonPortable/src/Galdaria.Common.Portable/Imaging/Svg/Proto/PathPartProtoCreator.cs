@@ -42,7 +42,7 @@ namespace Galdaria.Common.Portable.Imaging.Svg.Proto
 
         public void arcTo(float rx, float ry, float xAxisRotation, bool largeArcFlag, bool sweepFlag, float x, float y)
         {
-            Paths.Add(new ArcTo() {Size = new PointF(rx, ry), XAxisRotation = xAxisRotation, IsCounterClockwise = sweepFlag, Position = new PointF(x,y) });
+            Paths.Add(new ArcTo() {Size = new PointF(rx, ry), XAxisRotation = xAxisRotation, IsLargeArc = largeArcFlag, IsCounterClockwise = sweepFlag, Position = new PointF(x,y) });
         }
 
         public void EndFigure(bool isClosed)

@@ -76,8 +76,8 @@ namespace PhototasticAndroid.Controls.Shapes.Adorners.AdornerElements
                     if (_zoomLayout == null)
                     {
                         _zoomLayout = this.GetParentForView<ZoomLayout>();
-                        _inverseZoom = 1 / (_zoomLayout?.Scale ?? 1);
                     }
+                    _inverseZoom = 1 / (_zoomLayout?.Scale ?? 1);
 
                     ScaleX = ScaleY = _inverseZoom;
                 }
